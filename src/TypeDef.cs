@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TypeDef 
+{
+    void Start()
+    {
+    }
+    void Update()
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+
+/// <summary>
+/// 所有小人的状态枚举
+/// </summary>
+public enum UnitType
+{
+	UNITTYPE_REST = 0,
+	UNITTYPE_BUILDING,
+	UNITTYPE_TRAINING,
+	UNITTYPE_TRADING,
+	UNITTYPE_DIPLOMATIC,
+	UNITTYPE_EXPEDITION,
+	UNITTYPE_RESEARCH,
+	UNITTYPE_RECRUIT,
+	UNITTYPE_BATTLE,
+}
