@@ -234,7 +234,7 @@ public struct HistoryTemplate
 {
 	public uint typeId;
 	public uint eventId;
-	public HistoryType type;
+	public ENUMS.HistoryType type;
 	public uint phase;
 	public uint country;
 	public int weight;

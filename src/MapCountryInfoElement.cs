@@ -87,7 +87,7 @@ public class MapCountryInfoElement : MonoBehaviour
 
     public void OnReceiveData(object obj, ValueUpdateEvenArgs args)
     {
-        if ((CountryModel.ValueType) args.key == CountryModel.ValueType.Stability)
+        if (args.key == EventMessage.Event_Stability_Change)
         {
             UpdateStability((float) args.newValue);
         }

@@ -5,7 +5,7 @@ public class ModelBase
     public event EventHandler<ValueUpdateEvenArgs> ValueUpdateEvent;
     public event EventHandler<AchievementEventArgs> AchievementEvent;
 
-    public void DispatchValueUpdateEvent(EventMessage key, object oldValue, object newValue)
+    public void DispatchValueUpdateEvent(EventMessage key, object oldValue = null, object newValue = null)
     {
         EventHandler<ValueUpdateEvenArgs> handler = ValueUpdateEvent;
         if (handler != null)

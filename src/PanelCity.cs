@@ -1,11 +1,9 @@
 using UnityEngine;
 using System.Collections;
-using UnityEngine.UI;
 using System.Collections.Generic;
 using DG.Tweening;
 using Vectrosity;
 using System;
-using UIWidgets;
 using UnityEngine.Analytics;
 
 public class PanelCity : PanelBase

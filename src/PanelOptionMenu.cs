@@ -123,7 +123,7 @@ public class PanelOptionMenu : PanelBase
             TipsTextWithBtn _tips = TipsMgr.Instance.tips[TipsType.TipsTextWithBtn] as TipsTextWithBtn;
             _tips.OnConfirm += RestorePurchases;
         }
-        else if (click.name == "ResetData" && GlobalDefine.mode == GameMode.DEBUG)
+        else if (click.name == "ResetData" && GlobalDefine.mode == GameMode.DEBUG_TEST)
 		{
             TipsMgr.Instance.ShowTips(TipsType.TipsTextWithBtn, new object[] { DBMgr.instance.GetStrByName("CODE_MENU_RESET_TITLE"), DBMgr.instance.GetStrByName("CODE_MENU_RESET") });
             TipsTextWithBtn _tips = TipsMgr.Instance.tips[TipsType.TipsTextWithBtn] as TipsTextWithBtn;

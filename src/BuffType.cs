@@ -1,0 +1,5 @@
+public enum BuffType
+{
+    Skill = 0,
+    History = 1
+}

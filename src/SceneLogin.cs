@@ -1,0 +1,696 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using DG.Tweening;
+
+/// <summary>
+/// 登录场景 - choose a scenario, its buildings and the difficulty, then start (or continue) a game
+/// Three pages, one active at a time: PageScenario, PageBuilding, PageDifficulty
+/// </summary>
+public class SceneLogin : SceneBase
+{
+    // 单例静态实例
+    static SceneLogin _instance;
+
+    #region 剧本 (scenario page)
+    // scenarios sorted by order
+    public List<ScenarioModel> scenarioModels = new List<ScenarioModel>();
+    // chosen scenario
+    public uint scenceID;
+    public string scenceName, scenceIcon;
+    // medal of the scenario before the chosen one (buy panel)
+    public string IconDemand;
+    public string nextText = "CODE_SceneLogin_Next";
+    public string scenceUnlock = "CODE_SceneLogin_Unlock";
+    // label of BtnNext
+    public UILabel IsUnBtt;
+    // 0 = chosen scenario unlocked, 1 = locked
+    public int IsUnlockBtt;
+    // buy panel opened from: 0 = BtnBuy, 1 = BtnNext of a locked scenario
+    public int IsMianorC;
+    // true = buy panel opened by BtnBuy
+    public bool IsMianOrcer;
+    // scenarios bought in the buy panel
+    public List<uint> buylist = new List<uint>();
+    #endregion
+
+    #region 建筑 (building page)
+    // slots of the chosen buildings (each named after the building it holds)
+    public List<GameObject> ZXBtt = new List<GameObject>();
+    // chosen building objects
+    public List<GameObject> ZXbuding = new List<GameObject>();
+    // one object per selectable building
+    public List<GameObject> allBuding = new List<GameObject>();
+    // 1 = the touched building can be chosen
+    public int selectTtate;
+    // label of BtnChoose
+    public UILabel selectLabel;
+    public string xuanze = "CODE_SceneLogin_Select";
+    #endregion
+
+    // pages
+    private GameObject pageScenario;
+    private GameObject pageBuilding;
+    private GameObject pageDifficulty;
+    // screen-wide cover blocking touches
+    private GameObject keepOut;
+    // scenario buttons
+    private GameObject prefabScenario;
+    private List<GameObject> scenarioBtnList = new List<GameObject>();
+    private UISprite sprScenarioIcon;
+    private UILabel lblScenarioName;
+    private UILabel lblScenarioDesc;
+    // continue button
+    private GameObject btnContinue;
+    // building rows
+    private GameObject prefabBuilding;
+    private Dictionary<string, uint> budingNameToId = new Dictionary<string, uint>();
+    // the touched building
+    private GameObject curBuding;
+    private Transform uiSkill;
+    private List<Transform> slotList = new List<Transform>();
+    private UILabel lblSelectCount;
+    private int selectableNum;
+    // difficulty
+    private int level;
+    private List<GameObject> levelBtnList = new List<GameObject>();
+    private UILabel lblDifficultyScenario;
+    // a new or saved game is starting
+    private bool isStarting;
+
+    #region 单例
+
+    public static SceneLogin instance
+    {
+        get
+        {
+            return _instance;
+        }
+    }
+
+    #endregion
+
+    protected override void OnInitSkin()
+    {
+        SetMainSkinPath("NewUI/Login/SceneLogin");
+        base.OnInitSkin();
+    }
+
+    protected override void OnInitDone()
+    {
+        base.OnInitDone();
+
+        _instance = this;
+
+        InitData();
+        InitUI();
+    }
+
+    protected override void OnDestroyEnd()
+    {
+        base.OnDestroyEnd();
+        if (_instance == this)
+        {
+            _instance = null;
+        }
+    }
+
+    protected override void OnClick(GameObject click)
+    {
+        base.OnClick(click);
+        ClickButton(click);
+    }
+
+    void InitData()
+    {
+        scenarioModels.Clear();
+        scenarioModels.AddRange(DBMgr.instance.scenarioModels.Values);
+        scenarioModels.Sort((a, b) => a.mScenarioTemplate.order.CompareTo(b.mScenarioTemplate.order));
+    }
+
+    void InitUI()
+    {
+        SoundMgr.instance.PlayBgm("bgm_login");
+
+        pageScenario = skinTransform.Find("PageScenario").gameObject;
+        pageBuilding = skinTransform.Find("PageBuilding").gameObject;
+        pageDifficulty = skinTransform.Find("PageDifficulty").gameObject;
+        keepOut = skinTransform.Find("KeepOut").gameObject;
+        keepOut.SetActive(false);
+
+        // scenario page
+        prefabScenario = skinTransform.Find("PageScenario/ScenarioList/Element1").gameObject;
+        prefabScenario.SetActive(false);
+        sprScenarioIcon = skinTransform.Find("PageScenario/Info/Icon").GetComponent<UISprite>();
+        lblScenarioName = skinTransform.Find("PageScenario/Info/Name").GetComponent<UILabel>();
+        lblScenarioDesc = skinTransform.Find("PageScenario/Info/Description").GetComponent<UILabel>();
+        IsUnBtt = skinTransform.Find("PageScenario/BtnNext/Label").GetComponent<UILabel>();
+        btnContinue = skinTransform.Find("PageScenario/BtnContinue").gameObject;
+
+        for (int i = 0; i < scenarioModels.Count; i++)
+        {
+            GameObject go = Instantiate<GameObject>(prefabScenario);
+            go.transform.SetParent(prefabScenario.transform.parent);
+            go.transform.localPosition = new Vector3(prefabScenario.transform.localPosition.x + i * 130, prefabScenario.transform.localPosition.y, 0);
+            go.transform.localScale = Vector3.one;
+            go.name = "BtnScenario" + (i + 1);
+            go.transform.Find("Choosen").gameObject.SetActive(false);
+            go.SetActive(true);
+            // clones have no listener
+            UIEventListener.Get(go).onClick = OnClick;
+            scenarioBtnList.Add(go);
+        }
+
+        // building page
+        prefabBuilding = skinTransform.Find("PageBuilding/BuildingList/Element1").gameObject;
+        prefabBuilding.SetActive(false);
+        uiSkill = skinTransform.Find("PageBuilding/Skill");
+        selectLabel = skinTransform.Find("PageBuilding/BtnChoose/Label").GetComponent<UILabel>();
+        lblSelectCount = skinTransform.Find("PageBuilding/PanelSelect/Count").GetComponent<UILabel>();
+        for (int i = 1; skinTransform.Find("PageBuilding/PanelSelect/Slot" + i) != null; i++)
+        {
+            slotList.Add(skinTransform.Find("PageBuilding/PanelSelect/Slot" + i));
+        }
+
+        // difficulty page
+        levelBtnList.Add(skinTransform.Find("PageDifficulty/BtnEasy").gameObject);
+        levelBtnList.Add(skinTransform.Find("PageDifficulty/BtnNormal").gameObject);
+        levelBtnList.Add(skinTransform.Find("PageDifficulty/BtnHard").gameObject);
+        levelBtnList[0].transform.Find("Label").GetComponent<UILabel>().text = DBMgr.instance.GetStrByName("CODE_SceneLogin_simplet");
+        levelBtnList[1].transform.Find("Label").GetComponent<UILabel>().text = DBMgr.instance.GetStrByName("CODE_SceneLogin_Normal");
+        levelBtnList[2].transform.Find("Label").GetComponent<UILabel>().text = DBMgr.instance.GetStrByName("CODE_SceneLogin_difficult");
+        lblDifficultyScenario = skinTransform.Find("PageDifficulty/Scenario/Name").GetComponent<UILabel>();
+
+        ShowScenarioPage();
+    }
+
+    #region 剧本页
+
+    void ShowScenarioPage()
+    {
+        pageScenario.SetActive(true);
+        pageBuilding.SetActive(false);
+        pageDifficulty.SetActive(false);
+
+        ScenceShow();
+        ShowContinue();
+        if (scenarioModels.Count > 0)
+        {
+            ChooseScenario(scenarioModels[0].mScenarioTemplate.typeId);
+        }
+    }
+
+    /// <summary>
+    /// redraw the scenario buttons (after buying)
+    /// </summary>
+    public void ScenceShow()
+    {
+        for (int i = 0; i < scenarioBtnList.Count && i < scenarioModels.Count; i++)
+        {
+            ScenarioTemplate template = scenarioModels[i].mScenarioTemplate;
+            UISprite sprite = scenarioBtnList[i].transform.Find("Background").GetComponent<UISprite>();
+            if (DBMgr.instance.userData.unlockScenarios.Contains(template.typeId))
+            {
+                sprite.spriteName = template.medal;
+            }
+            else
+            {
+                sprite.spriteName = template.medal + "_unlock";
+            }
+        }
+        // the buy panel may have changed the chosen scenario
+        if (scenceID != 0)
+        {
+            ChooseScenario(scenceID);
+        }
+    }
+
+    void ChooseScenario(uint id)
+    {
+        for (int i = 0; i < scenarioModels.Count; i++)
+        {
+            ScenarioTemplate template = scenarioModels[i].mScenarioTemplate;
+            bool isChosen = template.typeId == id;
+            if (i < scenarioBtnList.Count)
+            {
+                scenarioBtnList[i].transform.Find("Choosen").gameObject.SetActive(isChosen);
+            }
+            if (!isChosen)
+            {
+                continue;
+            }
+
+            scenceID = template.typeId;
+            scenceName = template.name;
+            scenceIcon = template.medal;
+            IconDemand = i > 0 ? scenarioModels[i - 1].mScenarioTemplate.medal : template.medal;
+            lblScenarioName.text = template.name;
+            lblScenarioDesc.text = template.description;
+
+            if (DBMgr.instance.userData.unlockScenarios.Contains(scenceID))
+            {
+                sprScenarioIcon.spriteName = template.medal;
+                IsUnBtt.text = DBMgr.instance.GetStrByName(nextText);
+                IsUnlockBtt = 0;
+            }
+            else
+            {
+                sprScenarioIcon.spriteName = template.medal + "_unlock";
+                IsUnBtt.text = DBMgr.instance.GetStrByName(scenceUnlock);
+                IsUnlockBtt = 1;
+            }
+        }
+    }
+
+    /// <summary>
+    /// continue button, only while a saved game exists
+    /// </summary>
+    void ShowContinue()
+    {
+        Dictionary<uint, SaveOverviewProfile> saves = DBMgr.instance.saveFileList.saveFileList;
+        if (saves == null || saves.Count == 0)
+        {
+            btnContinue.SetActive(false);
+            return;
+        }
+
+        btnContinue.SetActive(true);
+        foreach (KeyValuePair<uint, SaveOverviewProfile> pair in saves)
+        {
+            SaveOverviewProfile save = pair.Value;
+            if (DBMgr.instance.scenarioModels.ContainsKey(pair.Key))
+            {
+                btnContinue.transform.Find("Name").GetComponent<UILabel>().text = DBMgr.instance.scenarioModels[pair.Key].mScenarioTemplate.name;
+            }
+
+            string lv = save.level;
+            if (lv == "0")
+            {
+                lv = DBMgr.instance.GetStrByName("CODE_SceneLogin_simplet");
+            }
+            else if (lv == "1")
+            {
+                lv = DBMgr.instance.GetStrByName("CODE_SceneLogin_Normal");
+            }
+            else if (lv == "2")
+            {
+                lv = DBMgr.instance.GetStrByName("CODE_SceneLogin_difficult");
+            }
+            btnContinue.transform.Find("Level").GetComponent<UILabel>().text = lv;
+
+            // time left in days
+            float leftTime;
+            string time = save.leftTime;
+            if (float.TryParse(save.leftTime, out leftTime))
+            {
+                time = ((int)leftTime / 365) + DBMgr.instance.GetStrByName("CODE_ORGANIZE_YEAR") + ((int)leftTime % 365) + DBMgr.instance.GetStrByName("CODE_ORGANIZE_DAY");
+            }
+            btnContinue.transform.Find("Time").GetComponent<UILabel>().text = time;
+            break;
+        }
+    }
+
+    /// <summary>
+    /// the login screen makes no unlock effect of its own
+    /// </summary>
+    public void DestroyEffect()
+    {
+    }
+
+    /// <summary>
+    /// show or hide the cover after a delay
+    /// </summary>
+    public IEnumerator IsKeepOut(bool show, float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        keepOut.SetActive(show);
+    }
+
+    #endregion
+
+    #region 建筑页
+
+    void ShowBuildingPage(bool isNew)
+    {
+        pageScenario.SetActive(false);
+        pageBuilding.SetActive(true);
+        pageDifficulty.SetActive(false);
+
+        if (isNew)
+        {
+            CreateBuding();
+        }
+    }
+
+    void CreateBuding()
+    {
+        for (int i = 0; i < allBuding.Count; i++)
+        {
+            Destroy(allBuding[i]);
+        }
+        allBuding.Clear();
+        ZXbuding.Clear();
+        budingNameToId.Clear();
+        curBuding = null;
+        selectTtate = 0;
+        selectLabel.text = DBMgr.instance.GetStrByName(xuanze);
+        uiSkill.gameObject.SetActive(false);
+
+        ScenarioTemplate scenario = DBMgr.instance.scenarioModels[scenceID].mScenarioTemplate;
+        List<uint> ids = scenario.selectableBuildings != null ? scenario.selectableBuildings : new List<uint>();
+        for (int i = 0; i < ids.Count; i++)
+        {
+            if (!DBMgr.instance.buildingTemplates.ContainsKey(ids[i]))
+            {
+                Log.Error("no building " + ids[i]);
+                continue;
+            }
+            BuildingTemplate template = DBMgr.instance.buildingTemplates[ids[i]];
+            GameObject go = Instantiate<GameObject>(prefabBuilding);
+            go.transform.SetParent(prefabBuilding.transform.parent);
+            go.transform.localPosition = new Vector3(prefabBuilding.transform.localPosition.x + (allBuding.Count % 4) * 130, prefabBuilding.transform.localPosition.y - (allBuding.Count / 4) * 130, 0);
+            go.transform.localScale = Vector3.one;
+            go.name = template.name;
+            go.transform.Find("Name").GetComponent<UILabel>().text = template.name;
+            go.transform.Find("Choosen").gameObject.SetActive(false);
+            go.transform.Find("Selected").gameObject.SetActive(false);
+            if (DBMgr.instance.userData.unlockBuildings.Contains(template.typeId))
+            {
+                go.transform.Find("Icon").GetComponent<UISprite>().spriteName = template.icon;
+            }
+            else
+            {
+                go.transform.Find("Icon").GetComponent<UISprite>().spriteName = template.icon + "_unlock";
+            }
+            go.SetActive(true);
+            // clones have no listener
+            UIEventListener.Get(go).onClick = OnClick;
+            allBuding.Add(go);
+            budingNameToId[go.name] = template.typeId;
+        }
+
+        // one slot per selectable building
+        selectableNum = scenario.selectableNum;
+        while (slotList.Count > 0 && slotList.Count < selectableNum)
+        {
+            GameObject slot = Instantiate<GameObject>(slotList[0].gameObject);
+            slot.transform.SetParent(slotList[0].parent);
+            slot.transform.localPosition = new Vector3(slotList[0].localPosition.x + slotList.Count * 130, slotList[0].localPosition.y, 0);
+            slot.transform.localScale = Vector3.one;
+            slotList.Add(slot.transform);
+        }
+        ZXBtt.Clear();
+        for (int i = 0; i < slotList.Count; i++)
+        {
+            slotList[i].gameObject.SetActive(i < selectableNum);
+            if (i < selectableNum)
+            {
+                ZXBtt.Add(slotList[i].gameObject);
+            }
+        }
+        ZXBttShow();
+    }
+
+    void ChooseBuding(GameObject go)
+    {
+        uint id = budingNameToId[go.name];
+        if (!DBMgr.instance.userData.unlockBuildings.Contains(id))
+        {
+            TipsMgr.Instance.ShowTips(TipsType.TipsText, DBMgr.instance.GetStrByName("CODE_SceneLogin_BuildingLock"), 2f);
+            return;
+        }
+
+        curBuding = go;
+        for (int i = 0; i < allBuding.Count; i++)
+        {
+            allBuding[i].transform.Find("Choosen").gameObject.SetActive(allBuding[i] == go);
+        }
+        ShowSelectState();
+
+        // its two skills
+        BuildingTemplate template = DBMgr.instance.buildingTemplates[id];
+        uiSkill.gameObject.SetActive(true);
+        uiSkill.Find("Name").GetComponent<UILabel>().text = template.name;
+        for (int i = 0; i < 2; i++)
+        {
+            Transform skill = uiSkill.Find("Skill" + (i + 1));
+            if (template.skillList == null || i >= template.skillList.Count || !DBMgr.instance.skillTemplates.ContainsKey(template.skillList[i]))
+            {
+                skill.gameObject.SetActive(false);
+                continue;
+            }
+            SkillTemplate skillTemplate = DBMgr.instance.skillTemplates[template.skillList[i]];
+            skill.gameObject.SetActive(true);
+            skill.Find("Icon").GetComponent<UISprite>().spriteName = skillTemplate.skillIcon;
+            skill.Find("Name").GetComponent<UILabel>().text = skillTemplate.skillName;
+        }
+    }
+
+    // BtnChoose label: can the touched building be chosen
+    void ShowSelectState()
+    {
+        if (curBuding != null && ZXbuding.Contains(curBuding))
+        {
+            selectTtate = 0;
+            selectLabel.text = DBMgr.instance.GetStrByName("CODE_SceneLogin_Selected");
+        }
+        else
+        {
+            selectTtate = 1;
+            selectLabel.text = DBMgr.instance.GetStrByName(xuanze);
+        }
+    }
+
+    void SelectBuding()
+    {
+        if (curBuding == null || selectTtate != 1)
+        {
+            return;
+        }
+        if (ZXbuding.Count >= selectableNum)
+        {
+            TipsMgr.Instance.ShowTips(TipsType.TipsText, DBMgr.instance.GetStrByName("CODE_SceneLogin_SelectFull"), 2f);
+            return;
+        }
+
+        ZXbuding.Add(curBuding);
+        curBuding.transform.Find("Selected").gameObject.SetActive(true);
+        ShowSelectState();
+        ZXBttShow();
+    }
+
+    /// <summary>
+    /// redraw the slots from ZXbuding
+    /// </summary>
+    public void ZXBttShow()
+    {
+        for (int i = 0; i < ZXBtt.Count; i++)
+        {
+            GameObject bg = ZXBtt[i].transform.Find("Bg").gameObject;
+            if (i < ZXbuding.Count)
+            {
+                // ReollUI finds the building by the slot's name
+                ZXBtt[i].name = ZXbuding[i].name;
+                bg.GetComponent<UISprite>().spriteName = DBMgr.instance.buildingTemplates[budingNameToId[ZXbuding[i].name]].icon;
+                bg.SetActive(true);
+            }
+            else
+            {
+                ZXBtt[i].name = "Slot" + (i + 1);
+                bg.SetActive(false);
+            }
+        }
+        lblSelectCount.text = ZXbuding.Count + "/" + selectableNum;
+
+        AddReoll();
+        // a dragged ReollUI destroys itself at the end of this frame
+        StartCoroutine(AddReollNextFrame());
+    }
+
+    void AddReoll()
+    {
+        for (int i = 0; i < ZXBtt.Count; i++)
+        {
+            GameObject bg = ZXBtt[i].transform.Find("Bg").gameObject;
+            if (bg.GetComponent<ReollUI>() == null)
+            {
+                bg.AddComponent<ReollUI>();
+            }
+        }
+    }
+
+    IEnumerator AddReollNextFrame()
+    {
+        yield return null;
+        AddReoll();
+    }
+
+    #endregion
+
+    #region 难度页
+
+    void ShowDifficultyPage()
+    {
+        pageScenario.SetActive(false);
+        pageBuilding.SetActive(false);
+        pageDifficulty.SetActive(true);
+
+        lblDifficultyScenario.text = scenceName;
+        ChooseLevel(level);
+    }
+
+    void ChooseLevel(int lv)
+    {
+        level = lv;
+        for (int i = 0; i < levelBtnList.Count; i++)
+        {
+            levelBtnList[i].transform.Find("Choosen").gameObject.SetActive(i == level);
+        }
+    }
+
+    void StartNewGame()
+    {
+        if (isStarting)
+        {
+            return;
+        }
+        isStarting = true;
+
+        List<uint> buildingIds = new List<uint>();
+        List<uint> given = DBMgr.instance.scenarioModels[scenceID].mScenarioTemplate.givenBuildings;
+        if (given != null)
+        {
+            buildingIds.AddRange(given);
+        }
+        for (int i = 0; i < ZXbuding.Count; i++)
+        {
+            uint id = budingNameToId[ZXbuding[i].name];
+            if (!buildingIds.Contains(id))
+            {
+                buildingIds.Add(id);
+            }
+        }
+        StartCoroutine(GameMgr.instance.CreateNewGame(scenceID, level, buildingIds));
+    }
+
+    #endregion
+
+    void ClickButton(GameObject click)
+    {
+        Log.Debug("click " + click.name);
+        if (isStarting)
+        {
+            return;
+        }
+        SoundMgr.instance.PlayClip(skinTransform.gameObject, "sound_btn_normal");
+        if (click.name != "DifficultyUIBtnNext" && click.name != "BtnContinue")
+        {
+            click.transform.DOScale(0.9f, 0.1f).OnComplete(() => {
+                click.transform.DOScale(1f, 0.1f);
+            });
+        }
+        // the guide follows these touches; before the scene may change
+        DispatchUIClickEvent(EventMessage.Event_ClickUI, click);
+
+        // scenario page
+        if (click.name.StartsWith("BtnScenario"))
+        {
+            int index = scenarioBtnList.IndexOf(click);
+            if (index >= 0)
+            {
+                ChooseScenario(scenarioModels[index].mScenarioTemplate.typeId);
+            }
+        }
+        else if (click.name == "BtnNext")
+        {
+            if (IsUnlockBtt == 0)
+            {
+                ShowBuildingPage(true);
+            }
+            else
+            {
+                IsMianOrcer = false;
+                IsMianorC = 1;
+                PanelMgr.Instance.ShowPanel(PanelType.PanelBuyScenario);
+            }
+        }
+        else if (click.name == "BtnBuy")
+        {
+            IsMianOrcer = true;
+            IsMianorC = 0;
+            PanelMgr.Instance.ShowPanel(PanelType.PanelBuyScenario);
+        }
+        else if (click.name == "BtnOption")
+        {
+            PanelMgr.Instance.ShowPanel(PanelType.PanelOptionMenu);
+        }
+        else if (click.name == "Information")
+        {
+            TipsMgr.Instance.ShowTips(TipsType.TipsMain);
+        }
+        else if (click.name == "BtnContinue")
+        {
+            isStarting = true;
+            StartCoroutine(GameMgr.instance.ContinueGame());
+        }
+        // building page
+        else if (budingNameToId.ContainsKey(click.name) && allBuding.Contains(click))
+        {
+            ChooseBuding(click);
+        }
+        else if (click.name == "BtnChoose")
+        {
+            SelectBuding();
+        }
+        else if (click.name == "SelectUIBtnNext")
+        {
+            if (ZXbuding.Count >= selectableNum)
+            {
+                ShowDifficultyPage();
+            }
+            else
+            {
+                TipsMgr.Instance.ShowTips(TipsType.TipsText, DBMgr.instance.GetStrByName("CODE_SceneLogin_SelectEnough"), 2f);
+            }
+        }
+        else if (click.name == "SelectUIBtnBack")
+        {
+            SoundMgr.instance.PlayClip(skinTransform.gameObject, "sound_btn_cancel");
+            ShowScenarioPage();
+        }
+        else if (click.name == "InformationSelect")
+        {
+            TipsMgr.Instance.ShowTips(TipsType.TipsSelect);
+        }
+        // difficulty page
+        else if (click.name == "BtnEasy")
+        {
+            ChooseLevel(0);
+        }
+        else if (click.name == "BtnNormal")
+        {
+            ChooseLevel(1);
+        }
+        else if (click.name == "BtnHard")
+        {
+            ChooseLevel(2);
+        }
+        else if (click.name == "DifficultyUIBtnNext")
+        {
+            StartNewGame();
+        }
+        else if (click.name == "DifficultyUIBtnBack")
+        {
+            SoundMgr.instance.PlayClip(skinTransform.gameObject, "sound_btn_cancel");
+            ShowBuildingPage(false);
+        }
+        else if (click.name == "InformationDifficulty")
+        {
+            TipsMgr.Instance.ShowTips(TipsType.TipsDifficulty);
+        }
+        else if (click.name == "InformationCreateGame")
+        {
+            TipsMgr.Instance.ShowTips(TipsType.TipsCreateGame);
+        }
+    }
+}
