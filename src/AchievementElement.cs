@@ -8,7 +8,7 @@ public class AchievementElement : MonoBehaviour {
     public void Init(AchievementModel achieve, float duration)
 	{
 		achieveData = achieve;
-		timer = new Timer (OnTimer,duration);
+		timer = new Timer (OnTimer,duration,true);
 		transform.Find ("Icon").GetComponent<UISprite> ().spriteName = achieve.templateData.icon;
 		transform.Find ("Name").GetComponent<UILabel> ().text = achieve.templateData.name;
 	}

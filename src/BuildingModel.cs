@@ -64,7 +64,6 @@ public class BuildingModel : ModelBase {
 			return false;
 		}
 		skillList [skillIndex].UnLockSkill ();
-		GameMgr.instance.playerData.actionPoint -= templateData.skillUnlock[_enabledSkillCount];
 		_enabledSkillCount ++;
 		return true;
 	}

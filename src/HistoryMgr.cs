@@ -141,8 +141,8 @@ public class HistoryMgr : MonoBehaviour
         info.countryIcon = country.templateData.image;
         info.historyIcon = data.templateData.icon;
         info.gameCountryId = country.templateData.typeId;
-        var tempTitle = data.templateData.tittle.Split('%', 's');
-        var tempDesc = data.templateData.mailDesc.Split('%', 's');
+        var tempTitle = data.templateData.tittle.Replace("%s", "%%").Split('%');
+        var tempDesc = data.templateData.mailDesc.Replace("%s", "%%").Split('%');
         
         var name = tempTitle[0] + country.templateData.name + tempTitle[2];
         info.historyName = name;

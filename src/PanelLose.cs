@@ -140,7 +140,7 @@ public class PanelLose : PanelBase
             analysisData.building5 = (int)GameMgr.instance.playerData.buildingList[4].templateData.typeId;
         }
 
-        AnalysisMgr.instance.CollectData(AnalysisEventType.Finish_Game, analysisData);
+        AnalysisMgr.instance.CollectData(AnalysisEventType.Fail_Game, analysisData);
     }
 
     protected override void OnClick(GameObject click)
