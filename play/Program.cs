@@ -23,6 +23,7 @@ public static class Program
 				continue;
 			}
 			Console.WriteLine("> " + line.Trim());
+			string rest = line.Trim().Substring(words[0].Length).Trim();
 			float seconds;
 			int country;
 			if (words[0] == "quit")
@@ -33,9 +34,9 @@ public static class Program
 			{
 				Engine.Wait(seconds);
 			}
-			else if (words[0] == "click" && words.Length == 2)
+			else if (words[0] == "click" && rest.Length > 0)
 			{
-				UICamera.Click(words[1]);
+				UICamera.Click(rest);
 				Engine.Frame();
 			}
 			else if (words[0] == "drag" && words.Length == 3)
@@ -60,9 +61,9 @@ public static class Program
 				}
 				Engine.Frame();
 			}
-			else if (words[0] == "show" && words.Length <= 2)
+			else if (words[0] == "show")
 			{
-				Console.WriteLine(UICamera.Show(words.Length == 2 ? words[1] : null));
+				Console.WriteLine(UICamera.Show(rest.Length > 0 ? rest : null));
 			}
 			else
 			{

@@ -31,14 +31,14 @@ namespace UnityEngine
 		private static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		private static readonly List<Object> destroys = new List<Object>();
 		private static readonly List<KeyValuePair<Object, float>> laterDestroys = new List<KeyValuePair<Object, float>>();
-		private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		private static long frame;
 
 		// One frame: time, Starts, Updates, due Invokes, coroutines, tweens, then the destroys.
 		public static void Frame()
 		{
 			frame++;
-			Time.time = (float)(frame * (double)Step);
+			Time.time = (float)Math.Round(frame * (double)Step, 6);
 			Time.deltaTime = Step;
 			foreach (MonoBehaviour mb in LiveBehaviours())
 			{
@@ -247,9 +247,8 @@ namespace UnityEngine
 		// The most derived parameterless method of that name, private ones too.
 		internal static MethodInfo FindMethod(Type type, string name)
 		{
-			string key = type.FullName + ":" + name;
 			MethodInfo found;
-			if (methods.TryGetValue(key, out found))
+			if (methods.TryGetValue((type, name), out found))
 			{
 				return found;
 			}
@@ -257,7 +256,7 @@ namespace UnityEngine
 			{
 				found = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
 			}
-			methods[key] = found;
+			methods[(type, name)] = found;
 			return found;
 		}
 
@@ -295,7 +294,7 @@ namespace UnityEngine
 			}
 		}
 
-		// Prints an exception the way Unity's console does: type, message and where it came from.
+		// Prints an exception the way Unity's console does: type, message and the first lines of the game's stack.
 		internal static void Report(Exception e)
 		{
 			string text = e.GetType().Name + ": " + e.Message;
@@ -303,10 +302,17 @@ namespace UnityEngine
 			{
 				text += " ---> " + inner.GetType().Name + ": " + inner.Message;
 			}
-			string[] stack = (e.StackTrace ?? "").Split('\n').Select(s => s.Trim()).Where(s => s.Length > 0).Take(3).ToArray();
-			if (stack.Length > 0)
+			int lines = 0;
+			foreach (string raw in (e.StackTrace ?? "").Split('\n'))
 			{
-				text += "  " + string.Join(" | ", stack);
+				string line = raw.Trim();
+				if (lines == 3 || !line.StartsWith("at ") || line.StartsWith("at System."))
+				{
+					continue;
+				}
+				int at = line.IndexOf(" in ");
+				text += (lines == 0 ? "  " : " | ") + (at < 0 ? line : line.Substring(0, at + 4) + Path.GetFileName(line.Substring(at + 4)));
+				lines++;
 			}
 			Debug.LogError(text);
 		}
@@ -361,6 +367,10 @@ namespace UnityEngine
 			{
 				c.done = true;
 				c.owner.routines.Remove(c);
+				foreach (Coroutine waiting in coroutines.Where(w => w.waitFor == c && !w.done).ToArray())
+				{
+					StepCoroutine(waiting);
+				}
 				return;
 			}
 			object current = c.routine.Current;
