@@ -115,6 +115,16 @@ public class SceneLogin : SceneBase
         }
     }
 
+    protected override void OnUpdate()
+    {
+        base.OnUpdate();
+        // a dragged ReollUI destroys itself: give its slot a new one
+        if (pageBuilding != null && pageBuilding.activeSelf)
+        {
+            AddReoll();
+        }
+    }
+
     protected override void OnClick(GameObject click)
     {
         base.OnClick(click);
@@ -503,8 +513,6 @@ public class SceneLogin : SceneBase
         lblSelectCount.text = ZXbuding.Count + "/" + selectableNum;
 
         AddReoll();
-        // a dragged ReollUI destroys itself at the end of this frame
-        StartCoroutine(AddReollNextFrame());
     }
 
     void AddReoll()
@@ -517,12 +525,6 @@ public class SceneLogin : SceneBase
                 bg.AddComponent<ReollUI>();
             }
         }
-    }
-
-    IEnumerator AddReollNextFrame()
-    {
-        yield return null;
-        AddReoll();
     }
 
     #endregion
