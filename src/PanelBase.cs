@@ -20,7 +20,10 @@ public class PanelBase : UIBase
 
     public void Close()
     {
-        PanelMgr.Instance.panels.Remove(_type);
+        if (PanelMgr.Instance.panels.ContainsKey(_type) && PanelMgr.Instance.panels[_type] == this)
+        {
+            PanelMgr.Instance.panels.Remove(_type);
+        }
         Destroy(gameObject);
     }
 }

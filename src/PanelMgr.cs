@@ -59,10 +59,11 @@ public class PanelMgr : MonoBehaviour
 
     public void ShowPanel(PanelType type, params object[] args)
     {
+        // 同一界面再次打开时替换旧的
         if (panels.ContainsKey(type))
         {
-            Log.Warning("界面已经打开 " + type);
-            return;
+            Destroy(panels[type].gameObject);
+            panels.Remove(type);
         }
         GameObject go = new GameObject(type.ToString());
         PanelBase panel = go.AddComponent(panelList[type]) as PanelBase;

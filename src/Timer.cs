@@ -55,7 +55,7 @@ public class Timer {
             _time += Time.deltaTime * GameMgr.instance.gameData.timeSpeed;
         }
 
-		if(_time >= _interval){
+		while(_time >= _interval){
             _time -= _interval;
 			if(OnTimer != null){
 				OnTimer();

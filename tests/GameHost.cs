@@ -45,13 +45,11 @@ static class GameHost
     }
 
     /// <summary>
-    /// A returning user starts scenario 10000 with the given buildings at a level, and waits for the home screen.
+    /// A new user ends the guide and starts scenario 10000 with the given buildings at a level, and waits for the home screen.
     /// </summary>
     public static void NewGame(int level, params string[] buildings)
     {
-        DBMgr.instance.userData.isNewUser = false;
-        PanelMgr.Instance.panels[PanelType.PanelGuide].Close();
-        Engine.Frame();
+        Click("BtnCancel");
         Click("BtnScenario1");
         Click("BtnNext");
         foreach (string building in buildings)
