@@ -59,15 +59,10 @@ public class PanelMgr : MonoBehaviour
 
     public void ShowPanel(PanelType type, params object[] args)
     {
-        // 同一界面再次打开时替换旧的
-        if (panels.ContainsKey(type))
-        {
-            Destroy(panels[type].gameObject);
-            panels.Remove(type);
-        }
+        // 同一界面再次打开时叠在旧的上面 panels里保存最新的
         GameObject go = new GameObject(type.ToString());
         PanelBase panel = go.AddComponent(panelList[type]) as PanelBase;
-        panels.Add(type, panel);
+        panels[type] = panel;
         panel.Init(args);
     }
 }
