@@ -97,7 +97,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		// One line per object: its path under the root ("." is the root, "!" starts it inactive), then its components' class names.
+		// One line per object: its path under the root ("." is the root, "!" starts it inactive, "quoted" when it holds spaces), then its components' class names.
 		private static GameObject LoadLayout(string file, string assetName)
 		{
 			GameObject root = new GameObject(assetName, true);
@@ -109,6 +109,13 @@ namespace UnityEngine
 					continue;
 				}
 				string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+				int quoteEnd = line.IndexOf('"', line.IndexOf('"') + 1);
+				if (line.TrimStart('!').StartsWith("\"") && quoteEnd > 0)
+				{
+					// a quoted path may hold spaces: "Effect/ji neng jiesuo" ParticleSystem
+					words = new[] { line.Substring(0, quoteEnd).Replace("\"", "") }
+						.Concat(line.Substring(quoteEnd + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries)).ToArray();
+				}
 				string objectPath = words[0].TrimStart('!');
 				GameObject go = root;
 				if (objectPath != ".")
