@@ -226,8 +226,8 @@ public class PanelBuyScenario : PanelBase
             if (SceneLogin.instance.IsMianorC == 0)
             {
                 SceneLogin.instance.DestroyEffect();
-                StartCoroutine(SceneLogin.instance.IsKeepOut(true, 1f));
-                StartCoroutine(SceneLogin.instance.IsKeepOut(false, 4.7f));
+                SceneLogin.instance.StartCoroutine(SceneLogin.instance.IsKeepOut(true, 1f));
+                SceneLogin.instance.StartCoroutine(SceneLogin.instance.IsKeepOut(false, 4.7f));
             }
         }
     }
@@ -259,6 +259,42 @@ public class PanelBuyScenario : PanelBase
          
         SceneLogin.instance.IsUnBtt.text = DBMgr.instance.GetStrByName(SceneLogin.instance.nextText);
         SceneLogin.instance.IsUnlockBtt = 0;
+    }
+
+    /// <summary>
+    /// 商店回复：购买所选剧本
+    /// </summary>
+    void OnBuy(bool paid)
+    {
+        if (!paid)
+        {
+            TipsMgr.Instance.ShowTips(TipsType.TipsText, DBMgr.instance.GetStrByName("CODE_BUY_NOT_PAID"), 2f);
+            return;
+        }
+        DBMgr.instance.userData.unlockScenarios.Add(SceneLogin.instance.scenceID);
+        DBMgr.instance.SaveUserData(DBMgr.instance.userData);
+        BuySuccess();
+    }
+
+    /// <summary>
+    /// 商店回复：购买所有剧本
+    /// </summary>
+    void OnBuyAll(bool paid)
+    {
+        if (!paid)
+        {
+            TipsMgr.Instance.ShowTips(TipsType.TipsText, DBMgr.instance.GetStrByName("CODE_BUY_NOT_PAID"), 2f);
+            return;
+        }
+        for (int i = 0; i < unlockScenen.Count; i++)
+        {
+            DBMgr.instance.userData.unlockScenarios.Add(unlockScenen[i].mScenarioTemplate.typeId);
+            locksece += unlockScenen[i].mScenarioTemplate.name + " ";
+        }
+        DBMgr.instance.userData.unlockScenarios.Add(19999);
+        DBMgr.instance.SaveUserData(DBMgr.instance.userData);
+        EffectListLaoding();
+        AllBuySuccess();
     }
 
     void InfoShowStarat()
@@ -600,6 +636,18 @@ public class PanelBuyScenario : PanelBase
         });
         if (click.name == "BtnCash")
         {
+            AudoiPlay(btt_Aud);
+
+            if (!GameMgr.instance.CheckNetwork())
+            {
+                return;
+            }
+
+            if (DBMgr.instance.userData.unlockScenarios.Contains(SceneLogin.instance.scenceID))
+            {
+                return;
+            }
+            Store.Purchase(SceneLogin.instance.scenceID.ToString(), OnBuy);
         }
         else if (click.name == "BtnBack")
         {
@@ -632,7 +680,7 @@ public class PanelBuyScenario : PanelBase
             {
                 return;
             }
-
+            Store.Purchase("19999", OnBuyAll);
 
         }
         //BUY_CONDITIONS  購買所需條件
