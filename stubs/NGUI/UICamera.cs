@@ -106,9 +106,16 @@ public static class UICamera
 		return null;
 	}
 
-	// The last made active object whose full path ("Root/child/..") ends with path ("/Root/.." from the root).
+	// The last made active object whose full path ("Root/child/..") ends with path ("/Root/.." from the root);
+	// "path#N" takes the N-th of them in the order made (same-named siblings, which a finger tells apart by place).
 	private static GameObject FindAt(string path, Predicate<GameObject> accept)
 	{
+		int nth = 0;
+		int mark = path.LastIndexOf('#');
+		if (mark > 0 && int.TryParse(path.Substring(mark + 1), out nth))
+		{
+			path = path.Substring(0, mark);
+		}
 		GameObject found = null;
 		foreach (GameObject go in Engine.SceneObjects())
 		{
@@ -117,6 +124,10 @@ public static class UICamera
 			if (match && !go.destroyed && go.activeInHierarchy && accept(go))
 			{
 				found = go;
+				if (--nth == 0)
+				{
+					break;
+				}
 			}
 		}
 		return found;
