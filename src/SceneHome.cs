@@ -618,6 +618,7 @@ public class SceneHome : SceneBase
     }
     public void CreateMailAni()
     {
+        ShowHistoryCount();
         Invoke("ShowHistory", 1f);
     }
 
@@ -692,6 +693,7 @@ public class SceneHome : SceneBase
         {
             HistoryMgr.instance.historyElementList[0].Open();
         }
+        ShowHistoryCount();
     }
 
     public void ShowHistoryCount()
