@@ -260,9 +260,10 @@ public class GameMgr : MonoBehaviour
 
     IEnumerator OnDestroyCountry(CountryModel country)
     {
+        // 所有国家都被推翻 游戏胜利 (在动画前记下 后倒的国家会在动画中倒下)
+        bool isLast = playerData.progress.Count == mCountryList.Count;
         yield return SceneHome.instance.StartCoroutine(SceneHome.instance.OnDestroyCountry(country));
-        // 所有国家都被推翻 游戏胜利
-        if (playerData.progress.Count == mCountryList.Count)
+        if (isLast)
         {
             PanelMgr.Instance.ShowPanel(PanelType.PanelVictory);
         }
