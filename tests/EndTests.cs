@@ -72,17 +72,21 @@ public class EndTests : IDisposable
     {
         Start();
 
-        // the first event opened itself and paused the game; the second waits in the envelope
-        Assert.True(Open(PanelType.PanelEventPre));
+        // the first two events opened themselves, one over the other, and paused the game
+        Assert.Empty(HistoryMgr.instance.historyElementList);
+        GameHost.Click("BtnConfirm");
+        Engine.Wait(0.5f);
         Assert.True(GameMgr.instance.gameData.isPaused);
-        Assert.Equal("x1", Label("SceneHome_en(Clone)/PanelEven/Label"));
         GameHost.Click("BtnConfirm");
         Engine.Wait(0.5f);
         Assert.False(Open(PanelType.PanelEventPre));
         Assert.False(GameMgr.instance.gameData.isPaused);
 
+        // a new one waits in the envelope until it is touched
+        HistoryMgr.instance.GenerateHistory(HistoryMgr.instance.mPhaseHistoryModels[1][0], true);
+        Assert.Equal("x1", Label("SceneHome_en(Clone)/PanelEven/Label"));
         GameHost.Click("Even");
-        Assert.Equal("Inquisition", Label("PanelEventPre_en(Clone)/Tittle"));
+        Assert.Equal(HistoryMgr.instance.mPhaseHistoryModels[1][0].templateData.tittle, Label("PanelEventPre_en(Clone)/Tittle"));
         Assert.Empty(HistoryMgr.instance.historyElementList);
         Assert.False(SceneHome.instance.skinTransform.Find("PanelEven").gameObject.activeSelf);
         Assert.Equal(0, Engine.Errors);
@@ -172,7 +176,7 @@ public class EndTests : IDisposable
         }
         else
         {
-            GameMgr.instance.gameData.gameTime = GameMgr.instance.gameData.gameFinishTime - 0.05f;
+            GameMgr.instance.gameData.gameTime = GameMgr.instance.gameData.gameFinishTime - 1.05f;
         }
         GameMgr.instance.RestoreGame();
         Engine.Wait(1.5f);
