@@ -139,7 +139,6 @@ public class CountryModel:ModelBase
 		if (!_isDestroyed)
 		{
 			timer = new Timer (OnTimer, 1);
-			CalStatus ();
 		}
 	}
 
