@@ -139,6 +139,7 @@ public class CountryModel:ModelBase
 		if (!_isDestroyed)
 		{
 			timer = new Timer (OnTimer, 1);
+			CalStatus ();
 		}
 	}
 

@@ -29,6 +29,11 @@ public class HistorySimpleElement
 
     public void Open()
     {
+        // 同类界面还开着(正在关闭) 留在信封里 等下次打开
+        if (PanelMgr.Instance.panels.ContainsKey(info.type == 0 ? PanelType.PanelCountryDead : PanelType.PanelEventPre))
+        {
+            return;
+        }
         if (info.type == 0)
         {
             PanelMgr.Instance.ShowPanel(PanelType.PanelCountryDead, info);

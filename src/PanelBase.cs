@@ -20,10 +20,7 @@ public class PanelBase : UIBase
 
     public void Close()
     {
-        if (PanelMgr.Instance.panels.ContainsKey(_type) && PanelMgr.Instance.panels[_type] == this)
-        {
-            PanelMgr.Instance.panels.Remove(_type);
-        }
+        PanelMgr.Instance.panels.Remove(_type);
         Destroy(gameObject);
     }
 }

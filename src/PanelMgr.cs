@@ -59,10 +59,14 @@ public class PanelMgr : MonoBehaviour
 
     public void ShowPanel(PanelType type, params object[] args)
     {
-        // 同一界面再次打开时叠在旧的上面 panels里保存最新的
+        if (panels.ContainsKey(type))
+        {
+            Log.Warning("界面已经打开 " + type);
+            return;
+        }
         GameObject go = new GameObject(type.ToString());
         PanelBase panel = go.AddComponent(panelList[type]) as PanelBase;
-        panels[type] = panel;
+        panels.Add(type, panel);
         panel.Init(args);
     }
 }

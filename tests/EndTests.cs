@@ -72,21 +72,17 @@ public class EndTests : IDisposable
     {
         Start();
 
-        // the first two events opened themselves, one over the other, and paused the game
-        Assert.Empty(HistoryMgr.instance.historyElementList);
-        GameHost.Click("BtnConfirm");
-        Engine.Wait(0.5f);
+        // the first event opened itself and paused the game; the second waits in the envelope
+        Assert.True(Open(PanelType.PanelEventPre));
         Assert.True(GameMgr.instance.gameData.isPaused);
+        Assert.Equal("x1", Label("SceneHome_en(Clone)/PanelEven/Label"));
         GameHost.Click("BtnConfirm");
         Engine.Wait(0.5f);
         Assert.False(Open(PanelType.PanelEventPre));
         Assert.False(GameMgr.instance.gameData.isPaused);
 
-        // a new one waits in the envelope until it is touched
-        HistoryMgr.instance.GenerateHistory(HistoryMgr.instance.mPhaseHistoryModels[1][0], true);
-        Assert.Equal("x1", Label("SceneHome_en(Clone)/PanelEven/Label"));
         GameHost.Click("Even");
-        Assert.Equal(HistoryMgr.instance.mPhaseHistoryModels[1][0].templateData.tittle, Label("PanelEventPre_en(Clone)/Tittle"));
+        Assert.Equal("Inquisition", Label("PanelEventPre_en(Clone)/Tittle"));
         Assert.Empty(HistoryMgr.instance.historyElementList);
         Assert.False(SceneHome.instance.skinTransform.Find("PanelEven").gameObject.activeSelf);
         Assert.Equal(0, Engine.Errors);

@@ -73,7 +73,8 @@ public class MenuTests
         float time = Game.gameData.gameTime, gold = Game.playerData.gold;
         uint point = Game.playerData.actionPoint;
         List<uint> buildings = Game.playerData.buildingList.Select(b => b.typeId).ToList();
-        var countries = Game.mCountryList.Values.Select(c => c.typeId + ":" + c.stability + ":" + c.buffs.Count).ToList();
+        var countries = Game.mCountryList.Values.Select(c => c.typeId + ":" + c.buffs.Count).ToList();
+        var stabilities = Game.mCountryList.Values.Select(c => c.stability).ToList();
 
         Confirm("BtnSaving");
         Assert.IsType<SceneLogin>(SceneMgr.instance.mCurrentScene);
@@ -86,7 +87,9 @@ public class MenuTests
         Assert.Equal(gold, Game.playerData.gold);
         Assert.Equal(point, Game.playerData.actionPoint);
         Assert.Equal(buildings, Game.playerData.buildingList.Select(b => b.typeId));
-        Assert.Equal(countries, Game.mCountryList.Values.Select(c => c.typeId + ":" + c.stability + ":" + c.buffs.Count));
+        Assert.Equal(countries, Game.mCountryList.Values.Select(c => c.typeId + ":" + c.buffs.Count));
+        // a loaded country works out its status once, as a second of its timer would
+        Assert.All(Game.mCountryList.Values.Zip(stabilities), p => Assert.InRange(p.First.stability, p.Second - 1, p.Second + 1));
         Engine.Wait(2);
         Assert.True(Game.gameData.gameTime > time + 1.5f);
         Assert.Equal(0, Engine.Errors);
