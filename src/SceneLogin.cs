@@ -106,20 +106,11 @@ public class SceneLogin : SceneBase
         InitUI();
     }
 
-    protected override void OnDestroyEnd()
-    {
-        base.OnDestroyEnd();
-        if (_instance == this)
-        {
-            _instance = null;
-        }
-    }
-
     protected override void OnUpdate()
     {
         base.OnUpdate();
         // a dragged ReollUI destroys itself: give its slot a new one
-        if (pageBuilding != null && pageBuilding.activeSelf)
+        if (pageBuilding.activeSelf)
         {
             AddReoll();
         }
@@ -278,7 +269,7 @@ public class SceneLogin : SceneBase
     void ShowContinue()
     {
         Dictionary<uint, SaveOverviewProfile> saves = DBMgr.instance.saveFileList.saveFileList;
-        if (saves == null || saves.Count == 0)
+        if (saves.Count == 0)
         {
             btnContinue.SetActive(false);
             return;
@@ -288,10 +279,7 @@ public class SceneLogin : SceneBase
         foreach (KeyValuePair<uint, SaveOverviewProfile> pair in saves)
         {
             SaveOverviewProfile save = pair.Value;
-            if (DBMgr.instance.scenarioModels.ContainsKey(pair.Key))
-            {
-                btnContinue.transform.Find("Name").GetComponent<UILabel>().text = DBMgr.instance.scenarioModels[pair.Key].mScenarioTemplate.name;
-            }
+            btnContinue.transform.Find("Name").GetComponent<UILabel>().text = DBMgr.instance.scenarioModels[pair.Key].mScenarioTemplate.name;
 
             string lv = save.level;
             if (lv == "0")
@@ -309,13 +297,8 @@ public class SceneLogin : SceneBase
             btnContinue.transform.Find("Level").GetComponent<UILabel>().text = lv;
 
             // time left in days
-            float leftTime;
-            string time = save.leftTime;
-            if (float.TryParse(save.leftTime, out leftTime))
-            {
-                time = ((int)leftTime / 365) + DBMgr.instance.GetStrByName("CODE_ORGANIZE_YEAR") + ((int)leftTime % 365) + DBMgr.instance.GetStrByName("CODE_ORGANIZE_DAY");
-            }
-            btnContinue.transform.Find("Time").GetComponent<UILabel>().text = time;
+            int leftTime = int.Parse(save.leftTime);
+            btnContinue.transform.Find("Time").GetComponent<UILabel>().text = leftTime / 365 + DBMgr.instance.GetStrByName("CODE_ORGANIZE_YEAR") + leftTime % 365 + DBMgr.instance.GetStrByName("CODE_ORGANIZE_DAY");
             break;
         }
     }
@@ -367,15 +350,9 @@ public class SceneLogin : SceneBase
         uiSkill.gameObject.SetActive(false);
 
         ScenarioTemplate scenario = DBMgr.instance.scenarioModels[scenceID].mScenarioTemplate;
-        List<uint> ids = scenario.selectableBuildings != null ? scenario.selectableBuildings : new List<uint>();
-        for (int i = 0; i < ids.Count; i++)
+        foreach (uint id in scenario.selectableBuildings)
         {
-            if (!DBMgr.instance.buildingTemplates.ContainsKey(ids[i]))
-            {
-                Log.Error("no building " + ids[i]);
-                continue;
-            }
-            BuildingTemplate template = DBMgr.instance.buildingTemplates[ids[i]];
+            BuildingTemplate template = DBMgr.instance.buildingTemplates[id];
             GameObject go = Instantiate<GameObject>(prefabBuilding);
             go.transform.SetParent(prefabBuilding.transform.parent);
             go.transform.localPosition = new Vector3(prefabBuilding.transform.localPosition.x + (allBuding.Count % 4) * 130, prefabBuilding.transform.localPosition.y - (allBuding.Count / 4) * 130, 0);
@@ -401,14 +378,6 @@ public class SceneLogin : SceneBase
 
         // one slot per selectable building
         selectableNum = scenario.selectableNum;
-        while (slotList.Count > 0 && slotList.Count < selectableNum)
-        {
-            GameObject slot = Instantiate<GameObject>(slotList[0].gameObject);
-            slot.transform.SetParent(slotList[0].parent);
-            slot.transform.localPosition = new Vector3(slotList[0].localPosition.x + slotList.Count * 130, slotList[0].localPosition.y, 0);
-            slot.transform.localScale = Vector3.one;
-            slotList.Add(slot.transform);
-        }
         ZXBtt.Clear();
         for (int i = 0; i < slotList.Count; i++)
         {
@@ -444,13 +413,7 @@ public class SceneLogin : SceneBase
         for (int i = 0; i < 2; i++)
         {
             Transform skill = uiSkill.Find("Skill" + (i + 1));
-            if (template.skillList == null || i >= template.skillList.Count || !DBMgr.instance.skillTemplates.ContainsKey(template.skillList[i]))
-            {
-                skill.gameObject.SetActive(false);
-                continue;
-            }
             SkillTemplate skillTemplate = DBMgr.instance.skillTemplates[template.skillList[i]];
-            skill.gameObject.SetActive(true);
             skill.Find("Icon").GetComponent<UISprite>().spriteName = skillTemplate.skillIcon;
             skill.Find("Name").GetComponent<UILabel>().text = skillTemplate.skillName;
         }
@@ -558,12 +521,7 @@ public class SceneLogin : SceneBase
         }
         isStarting = true;
 
-        List<uint> buildingIds = new List<uint>();
-        List<uint> given = DBMgr.instance.scenarioModels[scenceID].mScenarioTemplate.givenBuildings;
-        if (given != null)
-        {
-            buildingIds.AddRange(given);
-        }
+        List<uint> buildingIds = new List<uint>(DBMgr.instance.scenarioModels[scenceID].mScenarioTemplate.givenBuildings);
         for (int i = 0; i < ZXbuding.Count; i++)
         {
             uint id = budingNameToId[ZXbuding[i].name];
