@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using LitJson;
@@ -135,14 +136,14 @@ public class DBMgr
             BuildingTemplate t = new BuildingTemplate();
             t.typeId = uint.Parse(p.typeId);
             t.groupId = byte.Parse(p.groupId);
-            t.scenarioId = ToUintList(p.scenarioId);
+            t.scenarioId = ToList(p.scenarioId, uint.Parse);
             t.order = uint.Parse(p.order);
             t.name = p.name;
             t.icon = p.icon;
             t.iconBg = p.iconBg;
             t.price = uint.Parse(p.price);
-            t.skillUnlock = ToUintList(p.skillUnlock);
-            t.skillList = ToUintList(p.skillList);
+            t.skillUnlock = ToList(p.skillUnlock, uint.Parse);
+            t.skillList = ToList(p.skillList, uint.Parse);
             buildingTemplates.Add(t.typeId, t);
         }
     }
@@ -159,7 +160,7 @@ public class DBMgr
             t.desc = p.desc;
             t.num = uint.Parse(p.num);
             t.achieveType = uint.Parse(p.achieveType);
-            t.target = ToFloatList(p.target);
+            t.target = ToList(p.target, float.Parse);
             achievementTemplates.Add(t.typeId, t);
         }
     }
@@ -177,16 +178,16 @@ public class DBMgr
             t.minimapImage = p.minimapImage;
             t.worldmapFile = p.worldmapFile;
             t.description = p.description;
-            t.givenBuildings = ToUintList(p.givenBuildings);
+            t.givenBuildings = ToList(p.givenBuildings, uint.Parse);
             t.selectableNum = byte.Parse(p.selectableNum);
-            t.selectableBuildings = ToUintList(p.selectableBuildings);
+            t.selectableBuildings = ToList(p.selectableBuildings, uint.Parse);
             t.cultComplete = uint.Parse(p.cultComplete);
             t.rankC = uint.Parse(p.rankC);
             t.rankB = uint.Parse(p.rankB);
             t.rankA = uint.Parse(p.rankA);
             t.rankS = uint.Parse(p.rankS);
             t.pointDefault = uint.Parse(p.pointDefault);
-            t.pointKill = ToUintList(p.pointKill);
+            t.pointKill = ToList(p.pointKill, uint.Parse);
             t.goldProduce = new List<float> { float.Parse(p.goldEasy), float.Parse(p.goldNormal), float.Parse(p.goldHard) };
             t.initGold = new List<float> { float.Parse(p.startGoldeasy), float.Parse(p.startGoldnormal), float.Parse(p.startGoldhard) };
             t.startDate = ToDate(p.startDate);
@@ -246,8 +247,8 @@ public class DBMgr
         t.mapCountryId = int.Parse(c.mapId);
         t.description = new List<string> { c.desc1, c.desc2, c.desc3 };
         t.spyDescription = new List<string> { c.descSpy1, c.descSpy2, c.descSpy3 };
-        t.features = new List<List<uint>> { ToUintList(c.features1), ToUintList(c.features2), ToUintList(c.features3) };
-        t.allyList = new List<List<uint>> { ToUintList(c.allyList1), ToUintList(c.allyList2), ToUintList(c.allyList3) };
+        t.features = new List<List<uint>> { ToList(c.features1, uint.Parse), ToList(c.features2, uint.Parse), ToList(c.features3, uint.Parse) };
+        t.allyList = new List<List<uint>> { ToList(c.allyList1, uint.Parse), ToList(c.allyList2, uint.Parse), ToList(c.allyList3, uint.Parse) };
         t.allyConnect = new List<float> { float.Parse(c.allyConnect1), float.Parse(c.allyConnect2), float.Parse(c.allyConnect3) };
         t.allyAttention = new List<float> { float.Parse(c.allyAttention1), float.Parse(c.allyAttention2), float.Parse(c.allyAttention3) };
         t.destroyHistory = new List<uint> { uint.Parse(c.eventDestroyID1), uint.Parse(c.eventDestroyID2), uint.Parse(c.eventDestroyID3) };
@@ -269,7 +270,7 @@ public class DBMgr
         t.phase = uint.Parse(h.phase);
         t.country = uint.Parse(h.country);
         t.weight = int.Parse(h.weight);
-        t.featureIdList = ToUintList(h.featureId);
+        t.featureIdList = ToList(h.featureId, uint.Parse);
         t.triggerEra = uint.Parse(h.triggerEra);
         t.duration = uint.Parse(h.duration);
         t.cd = float.Parse(h.cd);
@@ -285,27 +286,14 @@ public class DBMgr
     }
 
     // "1,2,3"
-    public static List<uint> ToUintList(string value)
+    public static List<T> ToList<T>(string value, Func<string, T> parse)
     {
-        List<uint> list = new List<uint>();
+        List<T> list = new List<T>();
         if (!string.IsNullOrEmpty(value))
         {
             foreach (string s in value.Split(','))
             {
-                list.Add(uint.Parse(s));
-            }
-        }
-        return list;
-    }
-
-    public static List<float> ToFloatList(string value)
-    {
-        List<float> list = new List<float>();
-        if (!string.IsNullOrEmpty(value))
-        {
-            foreach (string s in value.Split(','))
-            {
-                list.Add(float.Parse(s));
+                list.Add(parse(s));
             }
         }
         return list;
