@@ -46,7 +46,8 @@ public class BootTests
         Assert.Equal(2, country.mapCountryId);
         Assert.Equal(3, DBMgr.instance.scenarioModels[10000].mHistoryTemplates.Count);
         Assert.Equal(ENUMS.HistoryType.HistoryType_Group, DBMgr.instance.scenarioModels[10000].mHistoryTemplates[0][20003].type);
-        Assert.True(country.color.a > 0);
+        Assert.Equal(240 / 255f, country.color.r, 3);
+        Assert.Equal(1f, country.color.a, 3);
         Assert.Equal("Austria", country.name);
         Assert.Equal("NO_SUCH_STRING", DBMgr.instance.GetStrByName("NO_SUCH_STRING"));
     }
