@@ -272,7 +272,7 @@ public class PanelBuyScenario : PanelBase
             return;
         }
         DBMgr.instance.userData.unlockScenarios.Add(SceneLogin.instance.scenceID);
-        DBMgr.instance.SaveUserData(DBMgr.instance.userData);
+        DBMgr.instance.userData.SaveUserData();
         BuySuccess();
     }
 
@@ -292,7 +292,7 @@ public class PanelBuyScenario : PanelBase
             locksece += unlockScenen[i].mScenarioTemplate.name + " ";
         }
         DBMgr.instance.userData.unlockScenarios.Add(19999);
-        DBMgr.instance.SaveUserData(DBMgr.instance.userData);
+        DBMgr.instance.userData.SaveUserData();
         EffectListLaoding();
         AllBuySuccess();
     }
