@@ -26,6 +26,9 @@ public class BuildingModel : ModelBase {
 		for (int i=0;i<profile.skillList.Count;i++){
 			SkillModel model = new SkillModel (this,profile.skillList[i],templateData.skillUnlock[i],(uint)templateData.groupId);
 			_skillList.Add (model);
+			if (model.isEnabled) {
+				_enabledSkillCount ++;
+			}
 		}
 	}
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using LitJson;
 using UnityEngine;
@@ -160,7 +161,7 @@ public class DBMgr
             t.desc = p.desc;
             t.num = uint.Parse(p.num);
             t.achieveType = uint.Parse(p.achieveType);
-            t.target = ToList(p.target, float.Parse);
+            t.target = ToList(p.target, ToFloat);
             achievementTemplates.Add(t.typeId, t);
         }
     }
@@ -188,15 +189,15 @@ public class DBMgr
             t.rankS = uint.Parse(p.rankS);
             t.pointDefault = uint.Parse(p.pointDefault);
             t.pointKill = ToList(p.pointKill, uint.Parse);
-            t.goldProduce = new List<float> { float.Parse(p.goldEasy), float.Parse(p.goldNormal), float.Parse(p.goldHard) };
-            t.initGold = new List<float> { float.Parse(p.startGoldeasy), float.Parse(p.startGoldnormal), float.Parse(p.startGoldhard) };
+            t.goldProduce = new List<float> { ToFloat(p.goldEasy), ToFloat(p.goldNormal), ToFloat(p.goldHard) };
+            t.initGold = new List<float> { ToFloat(p.startGoldeasy), ToFloat(p.startGoldnormal), ToFloat(p.startGoldhard) };
             t.startDate = ToDate(p.startDate);
             t.endDate = ToDate(p.endDate);
-            t.cameraHeight = float.Parse(p.cameraHeight);
-            t.cameraZoomLevel = float.Parse(p.cameraZoomLevel);
-            t.cameraCenterPos = new Vector2(float.Parse(p.cameraCenterPosX), float.Parse(p.cameraCenterPosY));
-            t.cameraMinPos = new Vector2(float.Parse(p.cameraMinPosX), float.Parse(p.cameraMinPosY));
-            t.cameraMaxPos = new Vector2(float.Parse(p.cameraMaxPosX), float.Parse(p.cameraMaxPosY));
+            t.cameraHeight = ToFloat(p.cameraHeight);
+            t.cameraZoomLevel = ToFloat(p.cameraZoomLevel);
+            t.cameraCenterPos = new Vector2(ToFloat(p.cameraCenterPosX), ToFloat(p.cameraCenterPosY));
+            t.cameraMinPos = new Vector2(ToFloat(p.cameraMinPosX), ToFloat(p.cameraMinPosY));
+            t.cameraMaxPos = new Vector2(ToFloat(p.cameraMaxPosX), ToFloat(p.cameraMaxPosY));
             t.medal = p.medal;
             t.btnimage = p.btnimage;
             model.mScenarioTemplate = t;
@@ -249,14 +250,14 @@ public class DBMgr
         t.spyDescription = new List<string> { c.descSpy1, c.descSpy2, c.descSpy3 };
         t.features = new List<List<uint>> { ToList(c.features1, uint.Parse), ToList(c.features2, uint.Parse), ToList(c.features3, uint.Parse) };
         t.allyList = new List<List<uint>> { ToList(c.allyList1, uint.Parse), ToList(c.allyList2, uint.Parse), ToList(c.allyList3, uint.Parse) };
-        t.allyConnect = new List<float> { float.Parse(c.allyConnect1), float.Parse(c.allyConnect2), float.Parse(c.allyConnect3) };
-        t.allyAttention = new List<float> { float.Parse(c.allyAttention1), float.Parse(c.allyAttention2), float.Parse(c.allyAttention3) };
+        t.allyConnect = new List<float> { ToFloat(c.allyConnect1), ToFloat(c.allyConnect2), ToFloat(c.allyConnect3) };
+        t.allyAttention = new List<float> { ToFloat(c.allyAttention1), ToFloat(c.allyAttention2), ToFloat(c.allyAttention3) };
         t.destroyHistory = new List<uint> { uint.Parse(c.eventDestroyID1), uint.Parse(c.eventDestroyID2), uint.Parse(c.eventDestroyID3) };
-        t.attentionFade = new List<float> { float.Parse(c.attentionFade1), float.Parse(c.attentionFade2), float.Parse(c.attentionFade3) };
-        t.completeRecovery = new List<float> { float.Parse(c.completeRecovery1), float.Parse(c.completeRecovery2), float.Parse(c.completeRecovery3) };
-        t.maxAttention = new List<float> { float.Parse(c.attention1), float.Parse(c.attention2), float.Parse(c.attention3) };
-        t.maxComplete = new List<float> { float.Parse(c.complete1), float.Parse(c.complete2), float.Parse(c.complete3) };
-        t.counter = new List<float> { float.Parse(c.counter1), float.Parse(c.counter2), float.Parse(c.counter3) };
+        t.attentionFade = new List<float> { ToFloat(c.attentionFade1), ToFloat(c.attentionFade2), ToFloat(c.attentionFade3) };
+        t.completeRecovery = new List<float> { ToFloat(c.completeRecovery1), ToFloat(c.completeRecovery2), ToFloat(c.completeRecovery3) };
+        t.maxAttention = new List<float> { ToFloat(c.attention1), ToFloat(c.attention2), ToFloat(c.attention3) };
+        t.maxComplete = new List<float> { ToFloat(c.complete1), ToFloat(c.complete2), ToFloat(c.complete3) };
+        t.counter = new List<float> { ToFloat(c.counter1), ToFloat(c.counter2), ToFloat(c.counter3) };
         t.kingDesc = new List<string> { c.kingDesc1, c.kingDesc2, c.kingDesc3 };
         return t;
     }
@@ -273,8 +274,8 @@ public class DBMgr
         t.featureIdList = ToList(h.featureId, uint.Parse);
         t.triggerEra = uint.Parse(h.triggerEra);
         t.duration = uint.Parse(h.duration);
-        t.cd = float.Parse(h.cd);
-        t.rollCd = float.Parse(h.rollCd);
+        t.cd = ToFloat(h.cd);
+        t.rollCd = ToFloat(h.rollCd);
         t.icon = h.icon;
         t.tittle = h.tittle;
         t.mailDesc = h.mailDesc;
@@ -297,6 +298,12 @@ public class DBMgr
             }
         }
         return list;
+    }
+
+    // "1.5" 表中小数点总是"."
+    public static float ToFloat(string value)
+    {
+        return float.Parse(value, CultureInfo.InvariantCulture);
     }
 
     // "1618,5,23" 年 月 日

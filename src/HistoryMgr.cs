@@ -147,7 +147,7 @@ public class HistoryMgr : MonoBehaviour
         var name = tempTitle[0] + country.templateData.name + tempTitle[2];
         info.historyName = name;
         info.title = name;
-        info.desc = tempDesc[2];
+        info.desc = tempDesc[0] + country.templateData.name + tempDesc[2];
         info.type = 0;
 
         info.countryIconList = new List<string>();

@@ -113,7 +113,7 @@ public class HistoryPoolModel : ModelBase
         int randomValue = UnityEngine.Random.Range(0, all_weight_plus);
         for (int i = 0; i < selectableIndexList.Count; i++)
         {
-            if(randomValue <= weightPlus[i])
+            if(randomValue < weightPlus[i])
             {
                 if (!historyData[selectableIndexList[i]].isCd)
                 {

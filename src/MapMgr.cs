@@ -31,7 +31,7 @@ public class MapMgr : MonoBehaviour
         EasyTouch.On_TouchUp += On_TouchUp;
     }
 
-    void OnDestroy()
+    void OnDisable()
     {
         EasyTouch.On_TouchUp -= On_TouchUp;
     }

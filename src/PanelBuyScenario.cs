@@ -552,7 +552,7 @@ public class PanelBuyScenario : PanelBase
     {
         for(int i = 0;i < unlockScenen.Count;i++)
         {
-            GameObject obj = bttRffect = PoolMgr.instance.Load<GameObject>("Effect/UI/effect_panelcity_skill_unlock");
+            GameObject obj = PoolMgr.instance.Load<GameObject>("Effect/UI/effect_panelcity_skill_unlock");
             
             obj = GameObject.Instantiate(obj);
             obj.SetActive(false);

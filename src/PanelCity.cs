@@ -55,6 +55,7 @@ public class PanelCity : PanelBase
     public CountryModel countryData;                       //国家数据
     private List<SkillModel> skillList;                     //技能列表
     private GameObject selectedSkillElement;                //点击的技能按钮
+    private GameObject unlockSkillElement;                  //解锁中的技能按钮
     private List<CitySkillElement> skillElementList;        //技能按钮列表
     private Timer timer;
     private Timer timer2;                //计时器
@@ -918,6 +919,7 @@ public class PanelCity : PanelBase
     private void ShowUnlockAni(GameObject elementGo)
     {
         isUnlockAni = true;
+        unlockSkillElement = elementGo;
         GameObject goEffect = PoolMgr.instance.Load<GameObject>("Effect/UI/effect_panelcity_skill_unlock");
         GameObject goEffectElement = Instantiate<GameObject>(goEffect);
         goEffectElement.transform.SetParent(elementGo.transform);
@@ -941,8 +943,11 @@ public class PanelCity : PanelBase
             float pos = -560 + listIndex * 130;
             skillElementList[i].elementGo.transform.DOLocalMoveX(pos, 1f);
         }
-        selectedSkillElement.GetComponent<CitySkillElement>().Init(selectedSkillElement.GetComponent<CitySkillElement>().skillData, selectedSkillElement);
-        ShowSkillInfo(selectedSkillElement.GetComponent<CitySkillElement>().skillData);
+        unlockSkillElement.GetComponent<CitySkillElement>().Init(unlockSkillElement.GetComponent<CitySkillElement>().skillData, unlockSkillElement);
+        if (selectedSkillElement != null)
+        {
+            ShowSkillInfo(selectedSkillElement.GetComponent<CitySkillElement>().skillData);
+        }
         isUnlockAni = false;
     }
     public void ClosePanel(bool isBack = true)

@@ -108,6 +108,7 @@ public class PanelGuide : PanelBase
             Close();
             yield return null;
             StopAllCoroutines();
+            yield break;
         }
         ShowCover();
         uiGuideList[phase].gameObject.SetActive(false);

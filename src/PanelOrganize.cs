@@ -298,7 +298,7 @@ public class PanelOrganize : PanelBase
 		lblPlayerProgress.text = (playerData.progress.Count * 100.0f / GameMgr.instance.mCountryList.Count).ToString() + "%";
 		lblCounterValue.text = playerData.counter.ToString();
 		sliderPlayerStability.fillAmount = playerData.stability / (float)DBMgr.instance.mScenarioData.mScenarioTemplate.cultComplete;
-		sliderPlayerProgress.fillAmount = 0;
+		sliderPlayerProgress.fillAmount = playerData.progress.Count / (float)GameMgr.instance.mCountryList.Count;
 		sliderPlayerCounterValue.fillAmount = Mathf.Clamp(playerData.counter / 100.0f, 0, 1);
 		lblLeftCountryCount.text = (GameMgr.instance.mCountryList.Count - playerData.progress.Count).ToString();
 	}

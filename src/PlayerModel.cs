@@ -66,7 +66,7 @@ public class PlayerModel : ModelBase
     {
         set
         {
-            DispatchValueUpdateEvent(EventMessage.Event_Point_Change, _gold, value);
+            DispatchValueUpdateEvent(EventMessage.Event_Point_Change, _actionPoint, value);
             _actionPoint = value;
         }
         get

@@ -7,7 +7,7 @@ public partial class PoolMgr
      */
     public T Load<T>(string path, bool cache = true) where T : Object
     {
-        if (hashTable.ContainsKey(path))
+        if (hashTable.ContainsKey(path) && hashTable[path] is T)
         {
             return hashTable[path] as T;
         }

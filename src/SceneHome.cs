@@ -198,6 +198,7 @@ public class SceneHome : SceneBase
         if(GameMgr.instance.playerData.counter == 0 && twStability != null)
         {
             twStability.Kill();
+            twStability = null;
             uiStabilityProgress.color = Color.red;
         }
     }
@@ -223,6 +224,8 @@ public class SceneHome : SceneBase
 
     void OnDisable()
     {
+        MapMgr.instance.map.OnCountryClick -= ClickCountry;
+        GameMgr.instance.playerData.ValueUpdateEvent -= OnReceiveData;
     }
 
     private void OnDestroy()
@@ -536,6 +539,10 @@ public class SceneHome : SceneBase
         twRoll2.enabled = false;
 
         lblPauseGame.gameObject.SetActive(true);
+        if (pauseCoroutine != null)
+        {
+            StopCoroutine(pauseCoroutine);
+        }
         pauseCoroutine = StartCoroutine(ShowPauseInfo());
     }
 

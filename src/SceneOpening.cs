@@ -4,6 +4,9 @@ public class SceneOpening : MonoBehaviour {
 	void OnEnable(){
 		EasyTouch.On_TouchUp +=On_TouchUp;
 	}
+	void OnDisable(){
+		EasyTouch.On_TouchUp -=On_TouchUp;
+	}
 	public void OnDisbale(){
 		Log.Debug("enable opening");
 		Application.LoadLevel ("Demo4");

@@ -5,7 +5,9 @@ public class SoundMgr : MonoBehaviour {
 	public static SoundMgr instance{
 		get{
 			if (_instance == null) {
-				_instance = new SoundMgr ();
+				GameObject go = new GameObject ("SoundMgr");
+				go.AddComponent<AudioSource> ();
+				_instance = go.AddComponent<SoundMgr> ();
 			}
 			return _instance;
 		}

@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -29,6 +31,44 @@ public class BootTests
         Assert.Equal(42, DBMgr.instance.userData.cash);
         Assert.False(DBMgr.instance.userData.isNewUser);
         Assert.False(PanelMgr.Instance.panels.ContainsKey(PanelType.PanelGuide));
+    }
+
+    [Fact]
+    public void AnOpeningThatEndedNoLongerAnswersTouches()
+    {
+        GameHost.Boot();
+        GameObject opening = new GameObject("Opening");
+        opening.AddComponent<SceneOpening>().Complete();
+        UnityEngine.Object.Destroy(opening);
+        Engine.Frame();
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+
+        EasyTouch.RaiseTouchUp(new Gesture());
+
+        Console.SetOut(console);
+        Assert.DoesNotContain("LoadLevel", log.ToString());
+    }
+
+    [Fact]
+    public void TablesReadTheSameWhereTheDecimalSeparatorIsAComma()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+            GameHost.Boot();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+
+        Assert.Equal(new float[] { 2, 2, 1.5f }, DBMgr.instance.scenarioModels[10000].mScenarioTemplate.goldProduce);
     }
 
     [Fact]

@@ -96,6 +96,23 @@ public class CityTests
     }
 
     [Fact]
+    public void AnotherTabDuringTheUnlockShowLeavesTheNextUnlockAnswering()
+    {
+        StartGame();
+        GameHost.Map(1);
+        GameHost.Click("SkillElement#1");
+        GameHost.Click("BtnUnlock");
+        GameHost.Click("Country");
+        Engine.Wait(2.5f);
+
+        GameHost.Click("SkillElement#2");
+        GameHost.Click("BtnUnlock");
+
+        Assert.Equal("Not enough action points", Tip());
+        Assert.Equal(0, Engine.Errors);
+    }
+
+    [Fact]
     public void FeaturesChangeTheDamageOfSkillsTheyResistOrFavour()
     {
         StartGame();

@@ -96,6 +96,23 @@ public class MenuTests
     }
 
     [Fact]
+    public void AContinuedBuildingAsksTheNextUnlockPrice()
+    {
+        string folder = Start();
+        GameHost.Click("Organize");
+        Engine.Wait(1);
+        GameHost.Click("BuildingInfo/Skill1");
+        GameHost.Click("BtnBack");
+        Confirm("BtnSaving");
+        GameHost.Boot(folder);
+        GameHost.Click("BtnContinue");
+        Game.playerData.actionPoint = 2;
+
+        Assert.False(Game.playerData.buildingList[0].UnLockSkill(1));
+        Assert.False(Game.playerData.buildingList[0].skillList[1].isEnabled);
+    }
+
+    [Fact]
     public void ReplayStartsTheSameScenarioLevelAndBuildingsAnew()
     {
         string folder = Start();
