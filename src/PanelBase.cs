@@ -8,7 +8,7 @@ public class PanelBase : UIBase
 
     public void Init(object[] panelArgs)
     {
-        dj = panelArgs;
+        _args = panelArgs;
         Init();
 
         if (_showStyle == PanelMgr.PanelShowStyle.CenterScaleBigNomal)

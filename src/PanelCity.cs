@@ -94,12 +94,12 @@ public class PanelCity : PanelBase
     private void InitData()
     {
         _instance = this;
-        if (dj.Length <= 0)
+        if (_args.Length <= 0)
         {
             Log.Error("打开panelCity没有参数");
             return;
         }
-        countryData = GameMgr.instance.mCountryList[(uint)dj[0]];
+        countryData = GameMgr.instance.mCountryList[(uint)_args[0]];
         skillList = GameMgr.instance.playerData.GetAvailableSkills(); //调取对应的技能列表
         //排序
         skillList.Sort(new SkillComparer());

@@ -7,7 +7,7 @@ public class TipsBase : UIBase
 
     public void Init(object[] tipsArgs)
     {
-        dj = tipsArgs;
+        _args = tipsArgs;
         Init();
     }
 

@@ -4,7 +4,7 @@ public class UIBase : MonoBehaviour
 {
 	private GameObject _skin;
 	private string mainSkinPath;
-	protected object[] dj;
+	protected object[] _args;
 	private List<Collider> colliderList = new List<Collider>();
 
 	public delegate void OnUIStartOpenEvent();
@@ -80,7 +80,7 @@ public class UIBase : MonoBehaviour
 	public object[] args
 	{
 		get{
-			return dj;
+			return _args;
 		}
 	}
 
