@@ -27,7 +27,7 @@ public class PanelBuyScenario : PanelBase
     UILabel unlockName;
     UISprite unlockIcon,IconDemand;
     uint ID;
-    bool IsMianOrcer;
+    bool isOpenedByBtnBuy;
     List<ScenarioModel> SceneSorting = new List<ScenarioModel>();
     GameObject bttlo, bttRffect, unlockEffect, TopIcon, MidIocn, LowIcon;
     List<GameObject> EffectList = new List<GameObject>();
@@ -107,7 +107,7 @@ public class PanelBuyScenario : PanelBase
     /// </summary>
     void CloseAllBuy()
     {
-        SceneLogin.instance.ScenceShow();
+        SceneLogin.instance.ShowScenarioBtns();
         Close();
     }
 
@@ -118,7 +118,7 @@ public class PanelBuyScenario : PanelBase
     {
         for (int i = 0; i < unlockScenen.Count; i++)
         {
-            if (unlockScenen[i].mScenarioTemplate.typeId == SceneLogin.instance.scenceID)
+            if (unlockScenen[i].mScenarioTemplate.typeId == SceneLogin.instance.scenarioId)
             {
                 bttRffect.SetActive(true);
                 bttRffect.transform.Find("ji neng jiesuo").GetComponent<ParticleSystem>().Play();
@@ -151,13 +151,13 @@ public class PanelBuyScenario : PanelBase
 
         if (DBMgr.instance.userData.unlockScenarios.Contains(ID))
         {
-            SceneLogin.instance.IsUnBtt.text = DBMgr.instance.GetStrByName(SceneLogin.instance.nextText);
-            SceneLogin.instance.IsUnlockBtt = 0;
+            SceneLogin.instance.lblNext.text = DBMgr.instance.GetStrByName(SceneLogin.instance.nextText);
+            SceneLogin.instance.lockState = 0;
         }
         else if (!DBMgr.instance.userData.unlockScenarios.Contains(ID))
         {
-            SceneLogin.instance.IsUnBtt.text = DBMgr.instance.GetStrByName(SceneLogin.instance.scenceUnlock);
-            SceneLogin.instance.IsUnlockBtt = 1;
+            SceneLogin.instance.lblNext.text = DBMgr.instance.GetStrByName(SceneLogin.instance.unlockText);
+            SceneLogin.instance.lockState = 1;
         }
     }
 
@@ -178,7 +178,7 @@ public class PanelBuyScenario : PanelBase
                 }
             }
 
-            SceneLogin.instance.scenceID = unlockScenen[i + 1].mScenarioTemplate.typeId;
+            SceneLogin.instance.scenarioId = unlockScenen[i + 1].mScenarioTemplate.typeId;
         }
 
 
@@ -223,7 +223,7 @@ public class PanelBuyScenario : PanelBase
         {
             Invoke("CloseAllBuy", 2f);
 
-            if (SceneLogin.instance.IsMianorC == 0)
+            if (SceneLogin.instance.buyOpenedFrom == 0)
             {
                 SceneLogin.instance.DestroyEffect();
                 SceneLogin.instance.StartCoroutine(SceneLogin.instance.IsKeepOut(true, 1f));
@@ -257,8 +257,8 @@ public class PanelBuyScenario : PanelBase
     {
         TipsMgr.Instance.ShowTips(TipsType.TipsText, DBMgr.instance.GetStrByName("CODE_BUY_UNLOCK_ALL_STAGES")+"[FBFF00FF]\n" + locksece, 1f);
          
-        SceneLogin.instance.IsUnBtt.text = DBMgr.instance.GetStrByName(SceneLogin.instance.nextText);
-        SceneLogin.instance.IsUnlockBtt = 0;
+        SceneLogin.instance.lblNext.text = DBMgr.instance.GetStrByName(SceneLogin.instance.nextText);
+        SceneLogin.instance.lockState = 0;
     }
 
     /// <summary>
@@ -271,7 +271,7 @@ public class PanelBuyScenario : PanelBase
             TipsMgr.Instance.ShowTips(TipsType.TipsText, DBMgr.instance.GetStrByName("CODE_BUY_NOT_PAID"), 2f);
             return;
         }
-        DBMgr.instance.userData.unlockScenarios.Add(SceneLogin.instance.scenceID);
+        DBMgr.instance.userData.unlockScenarios.Add(SceneLogin.instance.scenarioId);
         DBMgr.instance.userData.SaveUserData();
         BuySuccess();
     }
@@ -311,17 +311,17 @@ public class PanelBuyScenario : PanelBase
     void InfoShow()
     {
 
-        IsMianOrcer = SceneLogin.instance.IsMianOrcer;
-        if (!IsMianOrcer)
+        isOpenedByBtnBuy = SceneLogin.instance.isOpenedByBtnBuy;
+        if (!isOpenedByBtnBuy)
         {
-            unlockName.text = SceneLogin.instance.scenceName;
-            unlockIcon.spriteName = SceneLogin.instance.scenceIcon + "_unlock";
+            unlockName.text = SceneLogin.instance.scenarioName;
+            unlockIcon.spriteName = SceneLogin.instance.scenarioIcon + "_unlock";
             IconDemand.spriteName = SceneLogin.instance.IconDemand;          
-            ID = SceneLogin.instance.scenceID;
+            ID = SceneLogin.instance.scenarioId;
 
             for (int i = 0; i < unlockScenen.Count; i++)
             {
-                if (SceneLogin.instance.scenceID == unlockScenen[i].mScenarioTemplate.typeId)
+                if (SceneLogin.instance.scenarioId == unlockScenen[i].mScenarioTemplate.typeId)
                 {
                     for (int s = 0; s < lockBtt.Count; s++)
                     {
@@ -335,13 +335,13 @@ public class PanelBuyScenario : PanelBase
         }
 
 
-        if (IsMianOrcer && unlockScenen.Count > 0)
+        if (isOpenedByBtnBuy && unlockScenen.Count > 0)
         {
             unlockName.text = unlockScenen[0].mScenarioTemplate.name;
             unlockIcon.spriteName = unlockScenen[0].mScenarioTemplate.medal + "_unlock";
             IconDemand.spriteName = unlockScenen[0].mScenarioTemplate.medal;
-            SceneLogin.instance.scenceID = unlockScenen[0].mScenarioTemplate.typeId;
-            ID = SceneLogin.instance.scenceID;
+            SceneLogin.instance.scenarioId = unlockScenen[0].mScenarioTemplate.typeId;
+            ID = SceneLogin.instance.scenarioId;
             for (int s = 0; s < lockBtt.Count; s++)
             {
                 if (lockBtt[s].name == unlockScenen[0].mScenarioTemplate.name)
@@ -643,11 +643,11 @@ public class PanelBuyScenario : PanelBase
                 return;
             }
 
-            if (DBMgr.instance.userData.unlockScenarios.Contains(SceneLogin.instance.scenceID))
+            if (DBMgr.instance.userData.unlockScenarios.Contains(SceneLogin.instance.scenarioId))
             {
                 return;
             }
-            Store.Purchase(SceneLogin.instance.scenceID.ToString(), OnBuy);
+            Store.Purchase(SceneLogin.instance.scenarioId.ToString(), OnBuy);
         }
         else if (click.name == "BtnBack")
         {
@@ -740,7 +740,7 @@ public class PanelBuyScenario : PanelBase
             if (click.name == unlockScenen[i].mScenarioTemplate.name)
             {
 
-                SceneLogin.instance.scenceID = unlockScenen[i].mScenarioTemplate.typeId;
+                SceneLogin.instance.scenarioId = unlockScenen[i].mScenarioTemplate.typeId;
 
             }
         }

@@ -16,36 +16,36 @@ public class SceneLogin : SceneBase
     // scenarios sorted by order
     public List<ScenarioModel> scenarioModels = new List<ScenarioModel>();
     // chosen scenario
-    public uint scenceID;
-    public string scenceName, scenceIcon;
+    public uint scenarioId;
+    public string scenarioName, scenarioIcon;
     // medal of the scenario before the chosen one (buy panel)
     public string IconDemand;
     public string nextText = "CODE_SceneLogin_Next";
-    public string scenceUnlock = "CODE_SceneLogin_Unlock";
+    public string unlockText = "CODE_SceneLogin_Unlock";
     // label of BtnNext
-    public UILabel IsUnBtt;
+    public UILabel lblNext;
     // 0 = chosen scenario unlocked, 1 = locked
-    public int IsUnlockBtt;
+    public int lockState;
     // buy panel opened from: 0 = BtnBuy, 1 = BtnNext of a locked scenario
-    public int IsMianorC;
+    public int buyOpenedFrom;
     // true = buy panel opened by BtnBuy
-    public bool IsMianOrcer;
+    public bool isOpenedByBtnBuy;
     // scenarios bought in the buy panel
     public List<uint> buylist = new List<uint>();
     #endregion
 
     #region 建筑 (building page)
     // slots of the chosen buildings (each named after the building it holds)
-    public List<GameObject> ZXBtt = new List<GameObject>();
+    public List<GameObject> selectSlots = new List<GameObject>();
     // chosen building objects
-    public List<GameObject> ZXbuding = new List<GameObject>();
+    public List<GameObject> selectedBuildings = new List<GameObject>();
     // one object per selectable building
-    public List<GameObject> allBuding = new List<GameObject>();
+    public List<GameObject> allBuildings = new List<GameObject>();
     // 1 = the touched building can be chosen
-    public int selectTtate;
+    public int selectState;
     // label of BtnChoose
     public UILabel selectLabel;
-    public string xuanze = "CODE_SceneLogin_Select";
+    public string selectText = "CODE_SceneLogin_Select";
     #endregion
 
     // pages
@@ -64,9 +64,9 @@ public class SceneLogin : SceneBase
     private GameObject btnContinue;
     // building rows
     private GameObject prefabBuilding;
-    private Dictionary<string, uint> budingNameToId = new Dictionary<string, uint>();
+    private Dictionary<string, uint> buildingNameToId = new Dictionary<string, uint>();
     // the touched building
-    private GameObject curBuding;
+    private GameObject curBuilding;
     private Transform uiSkill;
     private List<Transform> slotList = new List<Transform>();
     private UILabel lblSelectCount;
@@ -109,10 +109,10 @@ public class SceneLogin : SceneBase
     protected override void OnUpdate()
     {
         base.OnUpdate();
-        // a dragged ReollUI destroys itself: give its slot a new one
+        // a dragged SlotDragItem destroys itself: give its slot a new one
         if (pageBuilding.activeSelf)
         {
-            AddReoll();
+            AddSlotDragItems();
         }
     }
 
@@ -145,7 +145,7 @@ public class SceneLogin : SceneBase
         sprScenarioIcon = skinTransform.Find("PageScenario/Info/Icon").GetComponent<UISprite>();
         lblScenarioName = skinTransform.Find("PageScenario/Info/Name").GetComponent<UILabel>();
         lblScenarioDesc = skinTransform.Find("PageScenario/Info/Description").GetComponent<UILabel>();
-        IsUnBtt = skinTransform.Find("PageScenario/BtnNext/Label").GetComponent<UILabel>();
+        lblNext = skinTransform.Find("PageScenario/BtnNext/Label").GetComponent<UILabel>();
         btnContinue = skinTransform.Find("PageScenario/BtnContinue").gameObject;
 
         for (int i = 0; i < scenarioModels.Count; i++)
@@ -193,7 +193,7 @@ public class SceneLogin : SceneBase
         pageBuilding.SetActive(false);
         pageDifficulty.SetActive(false);
 
-        ScenceShow();
+        ShowScenarioBtns();
         ShowContinue();
         if (scenarioModels.Count > 0)
         {
@@ -204,7 +204,7 @@ public class SceneLogin : SceneBase
     /// <summary>
     /// redraw the scenario buttons (after buying)
     /// </summary>
-    public void ScenceShow()
+    public void ShowScenarioBtns()
     {
         for (int i = 0; i < scenarioBtnList.Count && i < scenarioModels.Count; i++)
         {
@@ -220,9 +220,9 @@ public class SceneLogin : SceneBase
             }
         }
         // the buy panel may have changed the chosen scenario
-        if (scenceID != 0)
+        if (scenarioId != 0)
         {
-            ChooseScenario(scenceID);
+            ChooseScenario(scenarioId);
         }
     }
 
@@ -241,24 +241,24 @@ public class SceneLogin : SceneBase
                 continue;
             }
 
-            scenceID = template.typeId;
-            scenceName = template.name;
-            scenceIcon = template.medal;
+            scenarioId = template.typeId;
+            scenarioName = template.name;
+            scenarioIcon = template.medal;
             IconDemand = i > 0 ? scenarioModels[i - 1].mScenarioTemplate.medal : template.medal;
             lblScenarioName.text = template.name;
             lblScenarioDesc.text = template.description;
 
-            if (DBMgr.instance.userData.unlockScenarios.Contains(scenceID))
+            if (DBMgr.instance.userData.unlockScenarios.Contains(scenarioId))
             {
                 sprScenarioIcon.spriteName = template.medal;
-                IsUnBtt.text = DBMgr.instance.GetStrByName(nextText);
-                IsUnlockBtt = 0;
+                lblNext.text = DBMgr.instance.GetStrByName(nextText);
+                lockState = 0;
             }
             else
             {
                 sprScenarioIcon.spriteName = template.medal + "_unlock";
-                IsUnBtt.text = DBMgr.instance.GetStrByName(scenceUnlock);
-                IsUnlockBtt = 1;
+                lblNext.text = DBMgr.instance.GetStrByName(unlockText);
+                lockState = 1;
             }
         }
     }
@@ -331,31 +331,31 @@ public class SceneLogin : SceneBase
 
         if (isNew)
         {
-            CreateBuding();
+            CreateBuildings();
         }
     }
 
-    void CreateBuding()
+    void CreateBuildings()
     {
-        for (int i = 0; i < allBuding.Count; i++)
+        for (int i = 0; i < allBuildings.Count; i++)
         {
-            Destroy(allBuding[i]);
+            Destroy(allBuildings[i]);
         }
-        allBuding.Clear();
-        ZXbuding.Clear();
-        budingNameToId.Clear();
-        curBuding = null;
-        selectTtate = 0;
-        selectLabel.text = DBMgr.instance.GetStrByName(xuanze);
+        allBuildings.Clear();
+        selectedBuildings.Clear();
+        buildingNameToId.Clear();
+        curBuilding = null;
+        selectState = 0;
+        selectLabel.text = DBMgr.instance.GetStrByName(selectText);
         uiSkill.gameObject.SetActive(false);
 
-        ScenarioTemplate scenario = DBMgr.instance.scenarioModels[scenceID].mScenarioTemplate;
+        ScenarioTemplate scenario = DBMgr.instance.scenarioModels[scenarioId].mScenarioTemplate;
         foreach (uint id in scenario.selectableBuildings)
         {
             BuildingTemplate template = DBMgr.instance.buildingTemplates[id];
             GameObject go = Instantiate<GameObject>(prefabBuilding);
             go.transform.SetParent(prefabBuilding.transform.parent);
-            go.transform.localPosition = new Vector3(prefabBuilding.transform.localPosition.x + (allBuding.Count % 4) * 130, prefabBuilding.transform.localPosition.y - (allBuding.Count / 4) * 130, 0);
+            go.transform.localPosition = new Vector3(prefabBuilding.transform.localPosition.x + (allBuildings.Count % 4) * 130, prefabBuilding.transform.localPosition.y - (allBuildings.Count / 4) * 130, 0);
             go.transform.localScale = Vector3.one;
             go.name = template.name;
             go.transform.Find("Name").GetComponent<UILabel>().text = template.name;
@@ -372,37 +372,37 @@ public class SceneLogin : SceneBase
             go.SetActive(true);
             // clones have no listener
             UIEventListener.Get(go).onClick = OnClick;
-            allBuding.Add(go);
-            budingNameToId[go.name] = template.typeId;
+            allBuildings.Add(go);
+            buildingNameToId[go.name] = template.typeId;
         }
 
         // one slot per selectable building
         selectableNum = scenario.selectableNum;
-        ZXBtt.Clear();
+        selectSlots.Clear();
         for (int i = 0; i < slotList.Count; i++)
         {
             slotList[i].gameObject.SetActive(i < selectableNum);
             if (i < selectableNum)
             {
-                ZXBtt.Add(slotList[i].gameObject);
+                selectSlots.Add(slotList[i].gameObject);
             }
         }
-        ZXBttShow();
+        ShowSelectSlots();
     }
 
-    void ChooseBuding(GameObject go)
+    void ChooseBuilding(GameObject go)
     {
-        uint id = budingNameToId[go.name];
+        uint id = buildingNameToId[go.name];
         if (!DBMgr.instance.userData.unlockBuildings.Contains(id))
         {
             TipsMgr.Instance.ShowTips(TipsType.TipsText, DBMgr.instance.GetStrByName("CODE_SceneLogin_BuildingLock"), 2f);
             return;
         }
 
-        curBuding = go;
-        for (int i = 0; i < allBuding.Count; i++)
+        curBuilding = go;
+        for (int i = 0; i < allBuildings.Count; i++)
         {
-            allBuding[i].transform.Find("Choosen").gameObject.SetActive(allBuding[i] == go);
+            allBuildings[i].transform.Find("Choosen").gameObject.SetActive(allBuildings[i] == go);
         }
         ShowSelectState();
 
@@ -422,70 +422,70 @@ public class SceneLogin : SceneBase
     // BtnChoose label: can the touched building be chosen
     void ShowSelectState()
     {
-        if (curBuding != null && ZXbuding.Contains(curBuding))
+        if (curBuilding != null && selectedBuildings.Contains(curBuilding))
         {
-            selectTtate = 0;
+            selectState = 0;
             selectLabel.text = DBMgr.instance.GetStrByName("CODE_SceneLogin_Selected");
         }
         else
         {
-            selectTtate = 1;
-            selectLabel.text = DBMgr.instance.GetStrByName(xuanze);
+            selectState = 1;
+            selectLabel.text = DBMgr.instance.GetStrByName(selectText);
         }
     }
 
-    void SelectBuding()
+    void SelectBuilding()
     {
-        if (curBuding == null || selectTtate != 1)
+        if (curBuilding == null || selectState != 1)
         {
             return;
         }
-        if (ZXbuding.Count >= selectableNum)
+        if (selectedBuildings.Count >= selectableNum)
         {
             TipsMgr.Instance.ShowTips(TipsType.TipsText, DBMgr.instance.GetStrByName("CODE_SceneLogin_SelectFull"), 2f);
             return;
         }
 
-        ZXbuding.Add(curBuding);
-        curBuding.transform.Find("Selected").gameObject.SetActive(true);
+        selectedBuildings.Add(curBuilding);
+        curBuilding.transform.Find("Selected").gameObject.SetActive(true);
         ShowSelectState();
-        ZXBttShow();
+        ShowSelectSlots();
     }
 
     /// <summary>
-    /// redraw the slots from ZXbuding
+    /// redraw the slots from selectedBuildings
     /// </summary>
-    public void ZXBttShow()
+    public void ShowSelectSlots()
     {
-        for (int i = 0; i < ZXBtt.Count; i++)
+        for (int i = 0; i < selectSlots.Count; i++)
         {
-            GameObject bg = ZXBtt[i].transform.Find("Bg").gameObject;
-            if (i < ZXbuding.Count)
+            GameObject bg = selectSlots[i].transform.Find("Bg").gameObject;
+            if (i < selectedBuildings.Count)
             {
-                // ReollUI finds the building by the slot's name
-                ZXBtt[i].name = ZXbuding[i].name;
-                bg.GetComponent<UISprite>().spriteName = DBMgr.instance.buildingTemplates[budingNameToId[ZXbuding[i].name]].icon;
+                // SlotDragItem finds the building by the slot's name
+                selectSlots[i].name = selectedBuildings[i].name;
+                bg.GetComponent<UISprite>().spriteName = DBMgr.instance.buildingTemplates[buildingNameToId[selectedBuildings[i].name]].icon;
                 bg.SetActive(true);
             }
             else
             {
-                ZXBtt[i].name = "Slot" + (i + 1);
+                selectSlots[i].name = "Slot" + (i + 1);
                 bg.SetActive(false);
             }
         }
-        lblSelectCount.text = ZXbuding.Count + "/" + selectableNum;
+        lblSelectCount.text = selectedBuildings.Count + "/" + selectableNum;
 
-        AddReoll();
+        AddSlotDragItems();
     }
 
-    void AddReoll()
+    void AddSlotDragItems()
     {
-        for (int i = 0; i < ZXBtt.Count; i++)
+        for (int i = 0; i < selectSlots.Count; i++)
         {
-            GameObject bg = ZXBtt[i].transform.Find("Bg").gameObject;
-            if (bg.GetComponent<ReollUI>() == null)
+            GameObject bg = selectSlots[i].transform.Find("Bg").gameObject;
+            if (bg.GetComponent<SlotDragItem>() == null)
             {
-                bg.AddComponent<ReollUI>();
+                bg.AddComponent<SlotDragItem>();
             }
         }
     }
@@ -500,7 +500,7 @@ public class SceneLogin : SceneBase
         pageBuilding.SetActive(false);
         pageDifficulty.SetActive(true);
 
-        lblDifficultyScenario.text = scenceName;
+        lblDifficultyScenario.text = scenarioName;
         ChooseLevel(level);
     }
 
@@ -521,16 +521,16 @@ public class SceneLogin : SceneBase
         }
         isStarting = true;
 
-        List<uint> buildingIds = new List<uint>(DBMgr.instance.scenarioModels[scenceID].mScenarioTemplate.givenBuildings);
-        for (int i = 0; i < ZXbuding.Count; i++)
+        List<uint> buildingIds = new List<uint>(DBMgr.instance.scenarioModels[scenarioId].mScenarioTemplate.givenBuildings);
+        for (int i = 0; i < selectedBuildings.Count; i++)
         {
-            uint id = budingNameToId[ZXbuding[i].name];
+            uint id = buildingNameToId[selectedBuildings[i].name];
             if (!buildingIds.Contains(id))
             {
                 buildingIds.Add(id);
             }
         }
-        StartCoroutine(GameMgr.instance.CreateNewGame(scenceID, level, buildingIds));
+        StartCoroutine(GameMgr.instance.CreateNewGame(scenarioId, level, buildingIds));
     }
 
     #endregion
@@ -563,21 +563,21 @@ public class SceneLogin : SceneBase
         }
         else if (click.name == "BtnNext")
         {
-            if (IsUnlockBtt == 0)
+            if (lockState == 0)
             {
                 ShowBuildingPage(true);
             }
             else
             {
-                IsMianOrcer = false;
-                IsMianorC = 1;
+                isOpenedByBtnBuy = false;
+                buyOpenedFrom = 1;
                 PanelMgr.Instance.ShowPanel(PanelType.PanelBuyScenario);
             }
         }
         else if (click.name == "BtnBuy")
         {
-            IsMianOrcer = true;
-            IsMianorC = 0;
+            isOpenedByBtnBuy = true;
+            buyOpenedFrom = 0;
             PanelMgr.Instance.ShowPanel(PanelType.PanelBuyScenario);
         }
         else if (click.name == "BtnOption")
@@ -594,17 +594,17 @@ public class SceneLogin : SceneBase
             StartCoroutine(GameMgr.instance.ContinueGame());
         }
         // building page
-        else if (budingNameToId.ContainsKey(click.name) && allBuding.Contains(click))
+        else if (buildingNameToId.ContainsKey(click.name) && allBuildings.Contains(click))
         {
-            ChooseBuding(click);
+            ChooseBuilding(click);
         }
         else if (click.name == "BtnChoose")
         {
-            SelectBuding();
+            SelectBuilding();
         }
         else if (click.name == "SelectUIBtnNext")
         {
-            if (ZXbuding.Count >= selectableNum)
+            if (selectedBuildings.Count >= selectableNum)
             {
                 ShowDifficultyPage();
             }

@@ -126,6 +126,6 @@ public class BuyTests
         Assert.Equal("This scenario is already unlocked", Tip());
         GameHost.Click("BtnFrontScenario");
         Assert.Equal("Win the previous scenario on Normal first.", Tip());
-        Assert.Equal(10001u, SceneLogin.instance.scenceID);
+        Assert.Equal(10001u, SceneLogin.instance.scenarioId);
     }
 }

@@ -51,7 +51,7 @@ public class NewGameTests
 
         Assert.True(TipsMgr.Instance.tips.ContainsKey(TipsType.TipsText));
         Assert.True(SceneLogin.instance.skinTransform.Find("PageBuilding").gameObject.activeSelf);
-        Assert.Single(SceneLogin.instance.ZXbuding);
+        Assert.Single(SceneLogin.instance.selectedBuildings);
     }
 
     [Fact]
