@@ -7,16 +7,16 @@ public class PanelBuyScenario : PanelBase
 {
     #region 请求解锁修改
     float coin = 100.0f;
-    float priceMunber = 5f;
+    float priceNumber = 5f;
 
     #endregion
     #region 变量声明
-    Transform BttPant;
-    string btt_Aud, return_Aud, jiesuo;
+    Transform bttParent;
+    string btt_Aud, return_Aud, unlock_Aud;
     AudioSource m_Audio;
-    string locksece;
-    List<ScenarioModel> unlockScenen = new List<ScenarioModel>();
-    List<GameObject> lockBtt = new List<GameObject>();
+    string boughtNames;
+    List<ScenarioModel> lockScenarios = new List<ScenarioModel>();
+    List<GameObject> scenarioBtts = new List<GameObject>();
     int unlockType;
     UILabel test;
     int index;
@@ -28,8 +28,8 @@ public class PanelBuyScenario : PanelBase
     UISprite unlockIcon,IconDemand;
     uint ID;
     bool isOpenedByBtnBuy;
-    List<ScenarioModel> SceneSorting = new List<ScenarioModel>();
-    GameObject bttlo, bttRffect, unlockEffect, TopIcon, MidIocn, LowIcon;
+    List<ScenarioModel> sortedScenarios = new List<ScenarioModel>();
+    GameObject prefabBtt, bttEffect, unlockEffect, panelTittle, btnCash, btnFrontScenario;
     List<GameObject> EffectList = new List<GameObject>();
     uint unlockId;
     #endregion
@@ -41,25 +41,25 @@ public class PanelBuyScenario : PanelBase
         SceneLogin.instance.buylist.Clear();
 
         //界面渐显
-        UIPanel m_panle = skinTransform.gameObject.GetComponent<UIPanel>();
-        m_panle.alpha = 0;
+        UIPanel m_panel = skinTransform.gameObject.GetComponent<UIPanel>();
+        m_panel.alpha = 0;
         DOTween.To(() =>
         {
-            return m_panle.alpha;
+            return m_panel.alpha;
         }
         , (x) =>
         {
-            m_panle.alpha = x;
+            m_panel.alpha = x;
         },
         1, 0.4f);
 
 
-        UnlockScenen();
-        My_Scenen();
-        UnlocKBttShow();
+        FindLockScenarios();
+        SortScenarios();
+        ScenarioBttShow();
 
-        InfoShowStarat();
-        EffectLaoding();
+        InfoShowStart();
+        EffectLoading();
 
         
         //声音
@@ -67,16 +67,16 @@ public class PanelBuyScenario : PanelBase
         btt_Aud = "sound_btn_normal";
         return_Aud = "sound_btn_cancel";
 
-        jiesuo = "sound_panelcity_skill_unlock";
-        BttPant = skinTransform.Find("SVPanelSenario");
-        BttEffectLaoding();
+        unlock_Aud = "sound_panelcity_skill_unlock";
+        bttParent = skinTransform.Find("SVPanelSenario");
+        BttEffectLoading();
         LockLabelShow();
-        OnAllBuy();
+        AllBoughtHide();
 
-        BttMianUIShou2();
+        BttMedalShow();
     }
 
-    void AudoiPlay(string clip)
+    void AudioPlay(string clip)
     {
         SoundMgr.instance.PlayClip(skinTransform.gameObject, clip);
 
@@ -100,7 +100,7 @@ public class PanelBuyScenario : PanelBase
     void BttScNarrow(GameObject obj)
     {
         obj.transform.localScale = new Vector3(0.9f, 0.9f, 1);
-        obj.transform.DOScale(new Vector3(1, 1, 1), 0.2f);
+        obj.transform.DOScale(Vector3.one, 0.2f);
     }
     /// <summary>
     /// 关闭面板
@@ -116,33 +116,33 @@ public class PanelBuyScenario : PanelBase
     /// </summary>
     void BuySuccess()
     {
-        for (int i = 0; i < unlockScenen.Count; i++)
+        for (int i = 0; i < lockScenarios.Count; i++)
         {
-            if (unlockScenen[i].mScenarioTemplate.typeId == SceneLogin.instance.scenarioId)
+            if (lockScenarios[i].mScenarioTemplate.typeId == SceneLogin.instance.scenarioId)
             {
-                bttRffect.SetActive(true);
-                bttRffect.transform.Find("ji neng jiesuo").GetComponent<ParticleSystem>().Play();
-                for (int j = 0; j < lockBtt.Count; j++)
+                bttEffect.SetActive(true);
+                bttEffect.transform.Find("ji neng jiesuo").GetComponent<ParticleSystem>().Play();
+                for (int j = 0; j < scenarioBtts.Count; j++)
                 {
-                    if (unlockScenen[i].mScenarioTemplate.name == lockBtt[j].name)
+                    if (lockScenarios[i].mScenarioTemplate.name == scenarioBtts[j].name)
 
                     {
-                        bttRffect.transform.localPosition = lockBtt[j].gameObject.transform.localPosition;
-                        bttIcon = lockBtt[j].gameObject;
+                        bttEffect.transform.localPosition = scenarioBtts[j].gameObject.transform.localPosition;
+                        bttIcon = scenarioBtts[j].gameObject;
 
                     }
                 }
-                lockText = unlockScenen[i].mScenarioTemplate.name;
-                bttIconName = unlockScenen[i].mScenarioTemplate.medal + "0";
+                lockText = lockScenarios[i].mScenarioTemplate.name;
+                bttIconName = lockScenarios[i].mScenarioTemplate.medal + "0";
 
                 Invoke("LockIconShow", 1.8f);
-                AudoiPlay(jiesuo);
+                AudioPlay(unlock_Aud);
 
                 unlockEffect.SetActive(true);
                 unlockEffect.transform.Find("ji neng jiesuo").GetComponent<ParticleSystem>().Play();
 
-                StartCoroutine(UnlockMoer(1.8f, i));
-                SceneLogin.instance.buylist.Add(unlockScenen[i].mScenarioTemplate.typeId);
+                StartCoroutine(UnlockIconShow(1.8f, i));
+                SceneLogin.instance.buylist.Add(lockScenarios[i].mScenarioTemplate.typeId);
                 StartCoroutine(NextIconShow(2.5f,i));
         
             }
@@ -161,65 +161,65 @@ public class PanelBuyScenario : PanelBase
         }
     }
 
-    IEnumerator NextIconShow(float tiem, int i)
+    IEnumerator NextIconShow(float time, int i)
     {
-        yield return new WaitForSeconds(tiem);
-        if (unlockScenen.Count > i+1)
+        yield return new WaitForSeconds(time);
+        if (lockScenarios.Count > i+1)
         {
-            unlockName.text = unlockScenen[i + 1].mScenarioTemplate.name;
-            unlockIcon.spriteName = unlockScenen[i + 1].mScenarioTemplate.medal+"_unlock";
-            for (int s = 0; s < lockBtt.Count; s++)
+            unlockName.text = lockScenarios[i + 1].mScenarioTemplate.name;
+            unlockIcon.spriteName = lockScenarios[i + 1].mScenarioTemplate.medal+"_unlock";
+            for (int s = 0; s < scenarioBtts.Count; s++)
             {
 
-                if (lockBtt[s].name == unlockScenen[i + 1].mScenarioTemplate.name)
+                if (scenarioBtts[s].name == lockScenarios[i + 1].mScenarioTemplate.name)
                 {
 
-                    lockBtt[s].transform.Find("Choosen").gameObject.SetActive(true);
+                    scenarioBtts[s].transform.Find("Choosen").gameObject.SetActive(true);
                 }
             }
 
-            SceneLogin.instance.scenarioId = unlockScenen[i + 1].mScenarioTemplate.typeId;
+            SceneLogin.instance.scenarioId = lockScenarios[i + 1].mScenarioTemplate.typeId;
         }
 
 
-        if(unlockScenen.Count <= i+1&&unlockScenen.Count >0) 
+        if(lockScenarios.Count <= i+1&&lockScenarios.Count >0) 
         {
-            unlockName.text = unlockScenen[0].mScenarioTemplate.name;
-            unlockIcon.spriteName = unlockScenen[0].mScenarioTemplate.medal + "_unlock";
-            for (int s = 0; s < lockBtt.Count; s++)
+            unlockName.text = lockScenarios[0].mScenarioTemplate.name;
+            unlockIcon.spriteName = lockScenarios[0].mScenarioTemplate.medal + "_unlock";
+            for (int s = 0; s < scenarioBtts.Count; s++)
             {
 
-                if (lockBtt[s].name == unlockScenen[0].mScenarioTemplate.name)
+                if (scenarioBtts[s].name == lockScenarios[0].mScenarioTemplate.name)
                 {
 
-                    lockBtt[s].transform.Find("Choosen").gameObject.SetActive(true);
+                    scenarioBtts[s].transform.Find("Choosen").gameObject.SetActive(true);
                 }
             }
         }
         for (int s = 0; s < SceneLogin.instance.scenarioModels.Count;s++ )
         {
-            if (unlockScenen.Count > 0 && SceneLogin.instance.scenarioModels[s].mScenarioTemplate.typeId == unlockScenen[i].mScenarioTemplate.typeId)
+            if (lockScenarios.Count > 0 && SceneLogin.instance.scenarioModels[s].mScenarioTemplate.typeId == lockScenarios[i].mScenarioTemplate.typeId)
             {
                 IconDemand.spriteName = SceneLogin.instance.scenarioModels[s].mScenarioTemplate.medal + "_unlock";
                
             }
 
         }
-        for (int t = 0; t < lockBtt.Count; t++)
+        for (int t = 0; t < scenarioBtts.Count; t++)
         {
-            if (unlockScenen[i].mScenarioTemplate.name == lockBtt[t].name)
+            if (lockScenarios[i].mScenarioTemplate.name == scenarioBtts[t].name)
             {
-                lockBtt[t].transform.Find("Choosen").gameObject.SetActive(false);
-                lockBtt[t].transform.Find("Label").gameObject.SetActive(true);
+                scenarioBtts[t].transform.Find("Choosen").gameObject.SetActive(false);
+                scenarioBtts[t].transform.Find("Label").gameObject.SetActive(true);
                 
             }
         }
-        unlockScenen.Remove(unlockScenen[i]);
+        lockScenarios.Remove(lockScenarios[i]);
         TipsMgr.Instance.ShowTips(TipsType.TipsText, DBMgr.instance.GetStrByName("CODE_BUY_BUYALL")+"[FF0400FF]" + lockText, 1f);
       
-        UnlockScenen();
+        FindLockScenarios();
         BttMover();
-        if (unlockScenen.Count <= 0)
+        if (lockScenarios.Count <= 0)
         {
             Invoke("CloseAllBuy", 2f);
 
@@ -244,10 +244,10 @@ public class PanelBuyScenario : PanelBase
     /// </summary>
     /// <param name="time"></param>
     /// <returns></returns>
-    IEnumerator UnlockMoer(float time,int i)
+    IEnumerator UnlockIconShow(float time,int i)
     {
         yield return new WaitForSeconds(time);
-        unlockIcon.spriteName = unlockScenen[i].mScenarioTemplate.medal;
+        unlockIcon.spriteName = lockScenarios[i].mScenarioTemplate.medal;
         Invoke("CloseAllBuy", 2f);
     }
     /// <summary>
@@ -255,7 +255,7 @@ public class PanelBuyScenario : PanelBase
     /// </summary>
     void AllBuySuccess()
     {
-        TipsMgr.Instance.ShowTips(TipsType.TipsText, DBMgr.instance.GetStrByName("CODE_BUY_UNLOCK_ALL_STAGES")+"[FBFF00FF]\n" + locksece, 1f);
+        TipsMgr.Instance.ShowTips(TipsType.TipsText, DBMgr.instance.GetStrByName("CODE_BUY_UNLOCK_ALL_STAGES")+"[FBFF00FF]\n" + boughtNames, 1f);
          
         SceneLogin.instance.lblNext.text = DBMgr.instance.GetStrByName(SceneLogin.instance.nextText);
         SceneLogin.instance.lockState = 0;
@@ -286,18 +286,18 @@ public class PanelBuyScenario : PanelBase
             TipsMgr.Instance.ShowTips(TipsType.TipsText, DBMgr.instance.GetStrByName("CODE_BUY_NOT_PAID"), 2f);
             return;
         }
-        for (int i = 0; i < unlockScenen.Count; i++)
+        for (int i = 0; i < lockScenarios.Count; i++)
         {
-            DBMgr.instance.userData.unlockScenarios.Add(unlockScenen[i].mScenarioTemplate.typeId);
-            locksece += unlockScenen[i].mScenarioTemplate.name + " ";
+            DBMgr.instance.userData.unlockScenarios.Add(lockScenarios[i].mScenarioTemplate.typeId);
+            boughtNames += lockScenarios[i].mScenarioTemplate.name + " ";
         }
         DBMgr.instance.userData.unlockScenarios.Add(19999);
         DBMgr.instance.userData.SaveUserData();
-        EffectListLaoding();
+        EffectListLoading();
         AllBuySuccess();
     }
 
-    void InfoShowStarat()
+    void InfoShowStart()
     {
         unlockName = skinTransform.Find("PanelTittle/Name").GetComponent<UILabel>();
         unlockIcon = skinTransform.Find("PanelTittle/Icon").GetComponent<UISprite>();
@@ -319,15 +319,15 @@ public class PanelBuyScenario : PanelBase
             IconDemand.spriteName = SceneLogin.instance.IconDemand;          
             ID = SceneLogin.instance.scenarioId;
 
-            for (int i = 0; i < unlockScenen.Count; i++)
+            for (int i = 0; i < lockScenarios.Count; i++)
             {
-                if (SceneLogin.instance.scenarioId == unlockScenen[i].mScenarioTemplate.typeId)
+                if (SceneLogin.instance.scenarioId == lockScenarios[i].mScenarioTemplate.typeId)
                 {
-                    for (int s = 0; s < lockBtt.Count; s++)
+                    for (int s = 0; s < scenarioBtts.Count; s++)
                     {
-                        if (lockBtt[s].name == unlockScenen[i].mScenarioTemplate.name)
+                        if (scenarioBtts[s].name == lockScenarios[i].mScenarioTemplate.name)
                         {
-                            lockBtt[s].transform.Find("Choosen").gameObject.SetActive(true);
+                            scenarioBtts[s].transform.Find("Choosen").gameObject.SetActive(true);
                         }
                     }
                 }
@@ -335,28 +335,28 @@ public class PanelBuyScenario : PanelBase
         }
 
 
-        if (isOpenedByBtnBuy && unlockScenen.Count > 0)
+        if (isOpenedByBtnBuy && lockScenarios.Count > 0)
         {
-            unlockName.text = unlockScenen[0].mScenarioTemplate.name;
-            unlockIcon.spriteName = unlockScenen[0].mScenarioTemplate.medal + "_unlock";
-            IconDemand.spriteName = unlockScenen[0].mScenarioTemplate.medal;
-            SceneLogin.instance.scenarioId = unlockScenen[0].mScenarioTemplate.typeId;
+            unlockName.text = lockScenarios[0].mScenarioTemplate.name;
+            unlockIcon.spriteName = lockScenarios[0].mScenarioTemplate.medal + "_unlock";
+            IconDemand.spriteName = lockScenarios[0].mScenarioTemplate.medal;
+            SceneLogin.instance.scenarioId = lockScenarios[0].mScenarioTemplate.typeId;
             ID = SceneLogin.instance.scenarioId;
-            for (int s = 0; s < lockBtt.Count; s++)
+            for (int s = 0; s < scenarioBtts.Count; s++)
             {
-                if (lockBtt[s].name == unlockScenen[0].mScenarioTemplate.name)
+                if (scenarioBtts[s].name == lockScenarios[0].mScenarioTemplate.name)
                 {
-                    lockBtt[s].transform.Find("Choosen").gameObject.SetActive(true);
+                    scenarioBtts[s].transform.Find("Choosen").gameObject.SetActive(true);
                 }
             }
 
         }
 
-        for (int i = 0; i < unlockScenen.Count; i++)
+        for (int i = 0; i < lockScenarios.Count; i++)
         {
             for (int s = 1; s < SceneLogin.instance.scenarioModels.Count; s++)
             {
-                if (unlockScenen[i].mScenarioTemplate.typeId == SceneLogin.instance.scenarioModels[s].mScenarioTemplate.typeId)
+                if (lockScenarios[i].mScenarioTemplate.typeId == SceneLogin.instance.scenarioModels[s].mScenarioTemplate.typeId)
                 {
                     IconDemand.spriteName = SceneLogin.instance.scenarioModels[s - 1].mScenarioTemplate.medal;
                     return;
@@ -374,15 +374,15 @@ public class PanelBuyScenario : PanelBase
     /// <summary>
     /// 未解锁的关卡
     /// </summary>
-    void UnlockScenen()
+    void FindLockScenarios()
     {
-        unlockScenen.Clear();
+        lockScenarios.Clear();
         for (int i = 0; i < SceneLogin.instance.scenarioModels.Count; i++)
         {
             if (!DBMgr.instance.userData.unlockScenarios.Contains(SceneLogin.instance.scenarioModels[i].mScenarioTemplate.typeId))
             {
 
-                unlockScenen.Add(SceneLogin.instance.scenarioModels[i]);
+                lockScenarios.Add(SceneLogin.instance.scenarioModels[i]);
 
             }
         }
@@ -391,71 +391,71 @@ public class PanelBuyScenario : PanelBase
     /// <summary>
     /// 动态加载按钮图标
     /// </summary>
-    void UnlocKBttShow()
+    void ScenarioBttShow()
     {
-        for (int i = 0; i < lockBtt.Count; i++)
+        for (int i = 0; i < scenarioBtts.Count; i++)
         {
-            Destroy(lockBtt[i].gameObject);
+            Destroy(scenarioBtts[i].gameObject);
         }
-        lockBtt.Clear();
+        scenarioBtts.Clear();
 
-        bttlo = skinTransform.Find("SVPanelSenario/Element1").gameObject;
-        for (int i = 0; i < SceneSorting.Count; i++)
+        prefabBtt = skinTransform.Find("SVPanelSenario/Element1").gameObject;
+        for (int i = 0; i < sortedScenarios.Count; i++)
         {
-            GameObject BTT = GameObject.Instantiate(bttlo);
-            BTT.transform.parent = bttlo.transform.parent;
+            GameObject BTT = GameObject.Instantiate(prefabBtt);
+            BTT.transform.parent = prefabBtt.transform.parent;
             BTT.SetActive(true);
             BTT.transform.localPosition = new Vector3((-280 + 130 * i), 0);
             BTT.transform.localScale = Vector3.one;
-            BTT.name = SceneSorting[i].mScenarioTemplate.name;
+            BTT.name = sortedScenarios[i].mScenarioTemplate.name;
             BTT.transform.Find("Choosen").gameObject.SetActive(false);
             BTT.transform.Find("Label").gameObject.SetActive(false);
-            if (unlockScenen.Contains(SceneSorting[i]))
+            if (lockScenarios.Contains(sortedScenarios[i]))
             {
-                BTT.transform.Find("Background").GetComponent<UISprite>().spriteName = SceneSorting[i].mScenarioTemplate.medal + "_unlock";
+                BTT.transform.Find("Background").GetComponent<UISprite>().spriteName = sortedScenarios[i].mScenarioTemplate.medal + "_unlock";
             }
             else
             {
-                BTT.transform.Find("Background").GetComponent<UISprite>().spriteName = SceneSorting[i].mScenarioTemplate.medal;
+                BTT.transform.Find("Background").GetComponent<UISprite>().spriteName = sortedScenarios[i].mScenarioTemplate.medal;
             }
             UIEventListener.Get(BTT).onClick = ClickButton;
 
-            lockBtt.Add(BTT);
+            scenarioBtts.Add(BTT);
         }
     }
 
 
-    void BttMianUIShou2()
+    void BttMedalShow()
     {
-        for (int i = 0; i < SceneSorting.Count; i++)
+        for (int i = 0; i < sortedScenarios.Count; i++)
         {
-            for (int j = 0; j < lockBtt.Count; j++)
+            for (int j = 0; j < scenarioBtts.Count; j++)
             {
                 if(i == j)
                 {
-                    if (!DBMgr.instance.userData.scenarioComplete.ContainsKey(SceneSorting[i].mScenarioTemplate.typeId))
+                    if (!DBMgr.instance.userData.scenarioComplete.ContainsKey(sortedScenarios[i].mScenarioTemplate.typeId))
                     {
-                       lockBtt[j].transform.Find("Background").GetComponent<UISprite>().spriteName =SceneSorting[i].mScenarioTemplate.medal + "0";
+                       scenarioBtts[j].transform.Find("Background").GetComponent<UISprite>().spriteName =sortedScenarios[i].mScenarioTemplate.medal + "0";
 
                     }
-                    else if (DBMgr.instance.userData.scenarioComplete[SceneSorting[i].mScenarioTemplate.typeId]==0)
+                    else if (DBMgr.instance.userData.scenarioComplete[sortedScenarios[i].mScenarioTemplate.typeId]==0)
                     {
-                       lockBtt[j].transform.Find("Background").GetComponent<UISprite>().spriteName = SceneSorting[i].mScenarioTemplate.medal + "1";
+                       scenarioBtts[j].transform.Find("Background").GetComponent<UISprite>().spriteName = sortedScenarios[i].mScenarioTemplate.medal + "1";
 
                     }
-                    else if (DBMgr.instance.userData.scenarioComplete[SceneSorting[i].mScenarioTemplate.typeId] == 1)
+                    else if (DBMgr.instance.userData.scenarioComplete[sortedScenarios[i].mScenarioTemplate.typeId] == 1)
                     {
-                       lockBtt[j].transform.Find("Background").GetComponent<UISprite>().spriteName = SceneSorting[i].mScenarioTemplate.medal + "2";
+                       scenarioBtts[j].transform.Find("Background").GetComponent<UISprite>().spriteName = sortedScenarios[i].mScenarioTemplate.medal + "2";
 
                     }
-                    else if (DBMgr.instance.userData.scenarioComplete[SceneSorting[i].mScenarioTemplate.typeId] == 2)
+                    else if (DBMgr.instance.userData.scenarioComplete[sortedScenarios[i].mScenarioTemplate.typeId] == 2)
                     {
-                       lockBtt[j].transform.Find("Background").GetComponent<UISprite>().spriteName = SceneSorting[i].mScenarioTemplate.medal;
+                       scenarioBtts[j].transform.Find("Background").GetComponent<UISprite>().spriteName = sortedScenarios[i].mScenarioTemplate.medal;
 
                     }
-                    if (!DBMgr.instance.userData.unlockScenarios.Contains(SceneSorting[i].mScenarioTemplate.typeId))
+                    if (!DBMgr.instance.userData.unlockScenarios.Contains(sortedScenarios[i].mScenarioTemplate.typeId))
                     {
-                        lockBtt[j].transform.Find("Background").GetComponent<UISprite>().spriteName = SceneSorting[i].mScenarioTemplate.medal + "_unlock";
+                        scenarioBtts[j].transform.Find("Background").GetComponent<UISprite>().spriteName = sortedScenarios[i].mScenarioTemplate.medal + "_unlock";
 
                     }
                 }
@@ -467,25 +467,25 @@ public class PanelBuyScenario : PanelBase
 
 
 
-    void My_Scenen()
+    void SortScenarios()
     {
-        SceneSorting.Clear();
+        sortedScenarios.Clear();
         for (int i = 0; i < SceneLogin.instance.scenarioModels.Count; i++)
         {
 
-            if (unlockScenen.Contains(SceneLogin.instance.scenarioModels[i]))
+            if (lockScenarios.Contains(SceneLogin.instance.scenarioModels[i]))
             {
 
-                SceneSorting.Add(SceneLogin.instance.scenarioModels[i]);
+                sortedScenarios.Add(SceneLogin.instance.scenarioModels[i]);
 
             }
         }
         for (int i = 0; i < SceneLogin.instance.scenarioModels.Count; i++)
         {
-            if (!unlockScenen.Contains(SceneLogin.instance.scenarioModels[i]))
+            if (!lockScenarios.Contains(SceneLogin.instance.scenarioModels[i]))
             {
 
-                SceneSorting.Add(SceneLogin.instance.scenarioModels[i]);
+                sortedScenarios.Add(SceneLogin.instance.scenarioModels[i]);
 
             }
         }
@@ -496,15 +496,15 @@ public class PanelBuyScenario : PanelBase
     /// </summary>
     void BttMover()
     {
-        My_Scenen();
+        SortScenarios();
 
-        for (int i = 0; i < lockBtt.Count; i++)
+        for (int i = 0; i < scenarioBtts.Count; i++)
         {
-            for (int j = 0; j < SceneSorting.Count; j++)
+            for (int j = 0; j < sortedScenarios.Count; j++)
             {
-                if (SceneSorting[j].mScenarioTemplate.name == lockBtt[i].gameObject.name)
+                if (sortedScenarios[j].mScenarioTemplate.name == scenarioBtts[i].gameObject.name)
                 {
-                    lockBtt[i].transform.DOLocalMoveX(-280 - j * -130, 0.5f);
+                    scenarioBtts[i].transform.DOLocalMoveX(-280 - j * -130, 0.5f);
 
                 }
             }
@@ -515,21 +515,21 @@ public class PanelBuyScenario : PanelBase
     /// <summary>
     /// 解锁框拉载
     /// </summary>
-    void BttEffectLaoding()
+    void BttEffectLoading()
     {
-        bttRffect = PoolMgr.instance.Load<GameObject>("Effect/UI/effect_panelcity_skill_unlock");
+        bttEffect = PoolMgr.instance.Load<GameObject>("Effect/UI/effect_panelcity_skill_unlock");
 
-        bttRffect = GameObject.Instantiate(bttRffect);
-        bttRffect.SetActive(false);
-        bttRffect.transform.parent = BttPant.transform;
-        bttRffect.transform.localPosition = new Vector3(0, 0, 0);
-        bttRffect.transform.localScale = new Vector3(1, 1, 1);
+        bttEffect = GameObject.Instantiate(bttEffect);
+        bttEffect.SetActive(false);
+        bttEffect.transform.parent = bttParent.transform;
+        bttEffect.transform.localPosition = Vector3.zero;
+        bttEffect.transform.localScale = Vector3.one;
     }
 
     /// <summary>
     /// 框内特效拉载
     /// </summary>
-    void EffectLaoding()
+    void EffectLoading()
     {
         if (unlockEffect == null)
         {
@@ -539,8 +539,8 @@ public class PanelBuyScenario : PanelBase
             unlockEffect = GameObject.Instantiate(unlockEffect);
             unlockEffect.SetActive(false);
             unlockEffect.transform.parent = unlockIcon.transform;
-            unlockEffect.transform.localPosition = new Vector3(0, 0, 0);
-            unlockEffect.transform.localScale = new Vector3(1, 1, 1);
+            unlockEffect.transform.localPosition = Vector3.zero;
+            unlockEffect.transform.localScale = Vector3.one;
         }
 
     }
@@ -548,62 +548,62 @@ public class PanelBuyScenario : PanelBase
     /// <summary>
     /// 全部解锁时特效快速拉载
     /// </summary>
-    void EffectListLaoding()
+    void EffectListLoading()
     {
-        for(int i = 0;i < unlockScenen.Count;i++)
+        for(int i = 0;i < lockScenarios.Count;i++)
         {
             GameObject obj = PoolMgr.instance.Load<GameObject>("Effect/UI/effect_panelcity_skill_unlock");
             
             obj = GameObject.Instantiate(obj);
             obj.SetActive(false);
-            obj.transform.parent = BttPant.transform;
-            obj.transform.localPosition = new Vector3(0, 0, 0);
-            obj.transform.localScale = new Vector3(1, 1, 1);
+            obj.transform.parent = bttParent.transform;
+            obj.transform.localPosition = Vector3.zero;
+            obj.transform.localScale = Vector3.one;
             EffectList.Add(obj);
         }
 
 
-        for(int i = 0;i < unlockScenen.Count;i++)
+        for(int i = 0;i < lockScenarios.Count;i++)
         {
-            for(int j = 0;j < lockBtt.Count; j++)
+            for(int j = 0;j < scenarioBtts.Count; j++)
             {
-                if(unlockScenen[i].mScenarioTemplate.name == lockBtt[j].name)
+                if(lockScenarios[i].mScenarioTemplate.name == scenarioBtts[j].name)
                 {
-                    EffectList[i].transform.localPosition = lockBtt[j].gameObject.transform.localPosition;
+                    EffectList[i].transform.localPosition = scenarioBtts[j].gameObject.transform.localPosition;
                     EffectList[i].SetActive(true);
                     EffectList[i].transform.Find("ji neng jiesuo").GetComponent<ParticleSystem>().Play();
                 }
             }
         }
-        Invoke("LckbttFeeShow", 1.5f);
+        Invoke("BoughtBttShow", 1.5f);
     }
 
-    void LckbttFeeShow()
+    void BoughtBttShow()
     {
-        for(int i = 0; i< unlockScenen.Count; i++)
+        for(int i = 0; i< lockScenarios.Count; i++)
         {
-            for(int j = 0;j < lockBtt.Count;j++)
+            for(int j = 0;j < scenarioBtts.Count;j++)
             {
-                if(unlockScenen[i].mScenarioTemplate.name == lockBtt[j].name)
+                if(lockScenarios[i].mScenarioTemplate.name == scenarioBtts[j].name)
                 {
-                    lockBtt[j].transform.Find("Background").GetComponent<UISprite>().spriteName = unlockScenen[i].mScenarioTemplate.medal + "0";
+                    scenarioBtts[j].transform.Find("Background").GetComponent<UISprite>().spriteName = lockScenarios[i].mScenarioTemplate.medal + "0";
                 }
             }
         }
-        unlockScenen.Clear();
+        lockScenarios.Clear();
     }
 
     void LockLabelShow()
     {
-        for (int i = 0; i < SceneSorting.Count; i++)
+        for (int i = 0; i < sortedScenarios.Count; i++)
         {
-            if (DBMgr.instance.userData.unlockScenarios.Contains(SceneSorting[i].mScenarioTemplate.typeId))
+            if (DBMgr.instance.userData.unlockScenarios.Contains(sortedScenarios[i].mScenarioTemplate.typeId))
             {
-                for(int j = 0;j < lockBtt.Count;j++)
+                for(int j = 0;j < scenarioBtts.Count;j++)
                 {
-                    if(lockBtt[j].name == SceneSorting[i].mScenarioTemplate.name)
+                    if(scenarioBtts[j].name == sortedScenarios[i].mScenarioTemplate.name)
                     {
-                        lockBtt[j].transform.Find("Label").gameObject.SetActive(true);
+                        scenarioBtts[j].transform.Find("Label").gameObject.SetActive(true);
                     }
                 }
             }
@@ -613,17 +613,17 @@ public class PanelBuyScenario : PanelBase
     /// <summary>
     /// 如果解锁关数为零将其他设为不显示
     /// </summary>
-    void OnAllBuy()
+    void AllBoughtHide()
     {
 
-        TopIcon = skinTransform.Find("PanelTittle").gameObject;
-        MidIocn = skinTransform.Find("BtnCash").gameObject;
-        LowIcon = skinTransform.Find("BtnFrontScenario").gameObject;
-        if (unlockScenen.Count <= 0)
+        panelTittle = skinTransform.Find("PanelTittle").gameObject;
+        btnCash = skinTransform.Find("BtnCash").gameObject;
+        btnFrontScenario = skinTransform.Find("BtnFrontScenario").gameObject;
+        if (lockScenarios.Count <= 0)
         {
-            TopIcon.SetActive(false);
-            MidIocn.SetActive(false);
-            LowIcon.SetActive(false);
+            panelTittle.SetActive(false);
+            btnCash.SetActive(false);
+            btnFrontScenario.SetActive(false);
         }
 
     }
@@ -636,7 +636,7 @@ public class PanelBuyScenario : PanelBase
         });
         if (click.name == "BtnCash")
         {
-            AudoiPlay(btt_Aud);
+            AudioPlay(btt_Aud);
 
             if (!GameMgr.instance.CheckNetwork())
             {
@@ -651,17 +651,17 @@ public class PanelBuyScenario : PanelBase
         }
         else if (click.name == "BtnBack")
         {
-            AudoiPlay(return_Aud);
+            AudioPlay(return_Aud);
 
-            UIPanel m_panle = skinTransform.gameObject.GetComponent<UIPanel>();
-            m_panle.alpha = 1;
+            UIPanel m_panel = skinTransform.gameObject.GetComponent<UIPanel>();
+            m_panel.alpha = 1;
             DOTween.To(() =>
             {
-                return m_panle.alpha;
+                return m_panel.alpha;
             }
             , (x) =>
             {
-                m_panle.alpha = x;
+                m_panel.alpha = x;
             },
             0, 0.4f);
             Invoke("CloseAllBuy", 0.4f);
@@ -669,7 +669,7 @@ public class PanelBuyScenario : PanelBase
         }
         else if (click.name == "BtnBuyAll")
         {
-            AudoiPlay(btt_Aud);
+            AudioPlay(btt_Aud);
 
             if (!GameMgr.instance.CheckNetwork())
             {
@@ -686,7 +686,7 @@ public class PanelBuyScenario : PanelBase
         //BUY_CONDITIONS  購買所需條件
         else if(click.name == "BtnFrontScenario")
         {
-            AudoiPlay(btt_Aud);
+            AudioPlay(btt_Aud);
             TipsMgr.Instance.ShowTips(TipsType.TipsText, DBMgr.instance.GetStrByName("CODE_BUY_PASS_NORMAL"), 2f); 
         }
 
@@ -694,16 +694,16 @@ public class PanelBuyScenario : PanelBase
         {
             if (click.name == SceneLogin.instance.scenarioModels[i].mScenarioTemplate.name)
             {
-                if (unlockScenen.Contains(SceneLogin.instance.scenarioModels[i]))
+                if (lockScenarios.Contains(SceneLogin.instance.scenarioModels[i]))
                 {
-                    for (int j = 0; j < lockBtt.Count; j++)
+                    for (int j = 0; j < scenarioBtts.Count; j++)
                     {
-                        lockBtt[j].transform.Find("Choosen").gameObject.SetActive(false);
-                        if (SceneLogin.instance.scenarioModels[i].mScenarioTemplate.name == lockBtt[j].name)
+                        scenarioBtts[j].transform.Find("Choosen").gameObject.SetActive(false);
+                        if (SceneLogin.instance.scenarioModels[i].mScenarioTemplate.name == scenarioBtts[j].name)
                         {
-                            bttRffect.transform.localPosition = lockBtt[j].gameObject.transform.localPosition;
-                            bttIcon = lockBtt[j].gameObject;
-                            lockBtt[j].transform.Find("Choosen").gameObject.SetActive(true);
+                            bttEffect.transform.localPosition = scenarioBtts[j].gameObject.transform.localPosition;
+                            bttIcon = scenarioBtts[j].gameObject;
+                            scenarioBtts[j].transform.Find("Choosen").gameObject.SetActive(true);
                         }
                     }
                     unlockName.text = SceneLogin.instance.scenarioModels[i].mScenarioTemplate.name;
@@ -735,12 +735,12 @@ public class PanelBuyScenario : PanelBase
             }
         }
 
-        for (int i = 0; i < unlockScenen.Count; i++)
+        for (int i = 0; i < lockScenarios.Count; i++)
         {
-            if (click.name == unlockScenen[i].mScenarioTemplate.name)
+            if (click.name == lockScenarios[i].mScenarioTemplate.name)
             {
 
-                SceneLogin.instance.scenarioId = unlockScenen[i].mScenarioTemplate.typeId;
+                SceneLogin.instance.scenarioId = lockScenarios[i].mScenarioTemplate.typeId;
 
             }
         }
