@@ -58,7 +58,7 @@ public class PanelCity : PanelBase
     private GameObject unlockSkillElement;                  //解锁中的技能按钮
     private List<CitySkillElement> skillElementList;        //技能按钮列表
     private Timer timer;
-    private Timer timer2;                //计时器
+    private Timer damageAniTimer;                //计时器
     public bool isUsingSkill = false;                        //正在使用技能
     public List<uint> skillSpecialShow;                      //技能会特别显示，保存技能id
     private bool isUnlockAni;                               //解锁技能中
@@ -106,7 +106,7 @@ public class PanelCity : PanelBase
         skillElementList = new List<CitySkillElement>();
 
         timer = new Timer(OnTimer, 0.1f);
-        timer2 = new Timer(OnTimer2, 1f);                //每一秒更新一下时间显示
+        damageAniTimer = new Timer(OnDamageAniTimer, GlobalDefine.TIMER_INTERVAL_1S);                //每一秒更新一下时间显示
         animator = skinTransform.GetComponent<Animator>();
         skillSpecialShow = new List<uint>();
         MapMgr.instance.HideAllMapCountryInfo();
@@ -264,11 +264,11 @@ public class PanelCity : PanelBase
             //添加监听
             UIEventListener.Get(goSkill).onClick = ClickButton;
             goSkill.AddComponent(typeof(CitySkillElement));
-            CitySkillElement goSkillElement = goSkill.GetComponent<CitySkillElement>();
-            goSkillElement.Init(skillList[i], goSkill);
-            goSkillElement.country = countryData;
-            countryData.ValueUpdateEvent += new EventHandler<ValueUpdateEvenArgs>(goSkillElement.OnReceiveData);
-            skillElementList.Add(goSkillElement);
+            CitySkillElement skillElement = goSkill.GetComponent<CitySkillElement>();
+            skillElement.Init(skillList[i], goSkill);
+            skillElement.country = countryData;
+            countryData.ValueUpdateEvent += new EventHandler<ValueUpdateEvenArgs>(skillElement.OnReceiveData);
+            skillElementList.Add(skillElement);
 
             //显示buff
             if (countryData.CheckPlusResult(skillList[i]))
@@ -401,18 +401,18 @@ public class PanelCity : PanelBase
         lblAttention.text = ((int)countryData.attention).ToString();
         if(countryData.stability > 0 && countryData.stability <1)
         {
-            lblStability.text = ((int)1).ToString();
+            lblStability.text = "1";
         }
         else
         {
             lblStability.text = ((int)countryData.stability).ToString();
         }
 
-        lblName.text = countryData.templateData.name.ToString();
+        lblName.text = countryData.templateData.name;
         sprCountryIcon.spriteName = countryData.templateData.image;
         //关注度信息初始化
-        float stability = ((float)countryData.stability / (float)countryData.GetMaxStability());
-        float attention = ((float)1.0 - (float)countryData.attention / (float)countryData.GetMaxAttention());
+        float stability = countryData.stability / countryData.GetMaxStability();
+        float attention = 1f - countryData.attention / countryData.GetMaxAttention();
         DOTween.To(() => sprStabilitySlider.fillAmount, x => sprStabilitySlider.fillAmount = x, stability, 1f);
         DOTween.To(() => sprAttentionSlider.fillAmount, x => sprAttentionSlider.fillAmount = x, attention, 1f);
     }
@@ -427,21 +427,21 @@ public class PanelCity : PanelBase
         lblSkillName.text = skill.templateData.skillName;
         if (skill.group == 1)
         {
-            Color c1;
-            ColorUtility.TryParseHtmlString("#008AFFFF", out c1);
-            lblSkillName.color = c1;
+            Color nameColor;
+            ColorUtility.TryParseHtmlString("#008AFFFF", out nameColor);
+            lblSkillName.color = nameColor;
         }
         else if (skill.group == 2)
         {
-            Color c1;
-            ColorUtility.TryParseHtmlString("#FBFF00FF", out c1);
-            lblSkillName.color = c1;
+            Color nameColor;
+            ColorUtility.TryParseHtmlString("#FBFF00FF", out nameColor);
+            lblSkillName.color = nameColor;
         }
         else if (skill.group == 3)
         {
-            Color c1;
-            ColorUtility.TryParseHtmlString("#FF4747FF", out c1);
-            lblSkillName.color = c1;
+            Color nameColor;
+            ColorUtility.TryParseHtmlString("#FF4747FF", out nameColor);
+            lblSkillName.color = nameColor;
         }
         int result = (int)countryData.GetFinalDamage(skill);
         lblSkillResult.text = result.ToString();
@@ -530,7 +530,7 @@ public class PanelCity : PanelBase
         float stability = countryData.stability;
         if (stability > 0 && stability < 1)
         {
-            lblCountryStability.text = ((int)1).ToString() + "/" +
+            lblCountryStability.text = "1/" +
             ((int)countryData.GetMaxStability()).ToString();
         }
         else
@@ -636,9 +636,9 @@ public class PanelCity : PanelBase
             //添加监听
             UIEventListener.Get(goSkill).onClick = ClickButton;
             goSkill.AddComponent(typeof(CitySkillElement));
-            CitySkillElement goSkillElement = goSkill.GetComponent<CitySkillElement>();
-            goSkillElement.Init(skillList[i], goSkill);
-            skillElementList.Add(goSkillElement);
+            CitySkillElement skillElement = goSkill.GetComponent<CitySkillElement>();
+            skillElement.Init(skillList[i], goSkill);
+            skillElementList.Add(skillElement);
         }
         prefabSkill.SetActive(false);
     }
@@ -656,7 +656,7 @@ public class PanelCity : PanelBase
         }
     }
 
-    public void OnTimer2()
+    public void OnDamageAniTimer()
     {
         //显示关注度和稳健度超过一半时的扣血信息
         ShowStabilitDamageAni();
@@ -719,14 +719,14 @@ public class PanelCity : PanelBase
 
     private void ShowPanelAni()
     {
-        skinTransform.Find("PanelSkill").DOLocalMove(new Vector3(0, 0, 0), 0.3f);
+        skinTransform.Find("PanelSkill").DOLocalMove(Vector3.zero, 0.3f);
         UIPanel panel = skinTransform.Find("PanelTwoKing").GetComponent<UIPanel>();
         DOTween.To(() => panel.alpha, x => panel.alpha = x, 1f, 0.3f).SetDelay(0.15f);
         skinTransform.Find("Texture").DOScaleY(1, 0.15f);
-        skinTransform.Find("PanelTwoKing/Attention/Background1").DORotate(new Vector3(0, 0, 0), 0.3f).SetDelay(0.3f);
-        skinTransform.Find("PanelTwoKing/Attention/Background").DORotate(new Vector3(0, 0, 0), 0.3f).SetDelay(0.3f);
-        skinTransform.Find("PanelTwoKing/Complete/Background1").DORotate(new Vector3(0, 0, 0), 0.3f).SetDelay(0.3f);
-        skinTransform.Find("PanelTwoKing/Complete/Background").DORotate(new Vector3(0, 0, 0), 0.3f).SetDelay(0.3f);
+        skinTransform.Find("PanelTwoKing/Attention/Background1").DORotate(Vector3.zero, 0.3f).SetDelay(0.3f);
+        skinTransform.Find("PanelTwoKing/Attention/Background").DORotate(Vector3.zero, 0.3f).SetDelay(0.3f);
+        skinTransform.Find("PanelTwoKing/Complete/Background1").DORotate(Vector3.zero, 0.3f).SetDelay(0.3f);
+        skinTransform.Find("PanelTwoKing/Complete/Background").DORotate(Vector3.zero, 0.3f).SetDelay(0.3f);
         if(countryData.mapCountryInfoElement.isShowEvent)
         {
             Invoke("ShowSpyInfo",0.3f);
@@ -956,7 +956,7 @@ public class PanelCity : PanelBase
         SoundMgr.instance.ChangeBgmVol(1);
         StopAllCoroutines();
         timer.Destroy();
-        timer2.Destroy();
+        damageAniTimer.Destroy();
         timer = null;
         countryData.ValueUpdateEvent -= new EventHandler<ValueUpdateEvenArgs>(OnReceiveData);
         if (isBack)

@@ -46,8 +46,8 @@ public class PanelOrganize : PanelBase
 	private Dictionary<uint, AchievementModel> achievementDic;
 
 	//缩放组件
-	public List<UITexture> mapGl = new List<UITexture>();
-	private GameObject MoveGB;
+	public List<UITexture> litMapList = new List<UITexture>();
+	private GameObject mapMoveGo;
 
 	//地图图片数组
 	public UITexture[] europeanMapG;
@@ -65,7 +65,7 @@ public class PanelOrganize : PanelBase
 	private List<ScenarioModel> scenarioModels = new List<ScenarioModel>();
 	//成就按钮
 	private GameObject AchievementBtt;
-	private uint YGStar;
+	private uint totalStar;
 	private uint nowStar;
 	//星星数量
 	private UILabel starLabel;
@@ -97,23 +97,23 @@ public class PanelOrganize : PanelBase
 		GameMgr.instance.PauseGame();
 		MapMgr.instance.HideMap();
 
-		int cc = (int)GameMgr.instance.gameData.scenarioId - 10000;
+		int scenarioIndex = (int)GameMgr.instance.gameData.scenarioId - 10000;
 		//地图展示
 		MapStart();
 		//读表赋值
 		ParseConfiguration();
 		//整理成就数据
-		SrotachievementTemplate(cc);
+		SortAchievementTemplate(scenarioIndex);
 		//按照index显示图片
-		CountMapShow(cc);
+		CountMapShow(scenarioIndex);
 		//显示成就
-		AchievementBttShow(cc);
-		AchievementShow(cc);
+		AchievementBttShow(scenarioIndex);
+		AchievementShow(scenarioIndex);
 
 		//判断缩放组件
-		if (MoveGB.GetComponent<MapsShows>() == null)
+		if (mapMoveGo.GetComponent<MapsShows>() == null)
 		{
-			MoveGB.AddComponent<MapsShows>();
+			mapMoveGo.AddComponent<MapsShows>();
 		}
 	}
 
@@ -297,7 +297,7 @@ public class PanelOrganize : PanelBase
 		lblPlayerPoint.text = playerData.actionPoint.ToString();
 		lblPlayerProgress.text = (playerData.progress.Count * 100.0f / GameMgr.instance.mCountryList.Count).ToString() + "%";
 		lblCounterValue.text = playerData.counter.ToString();
-		sliderPlayerStability.fillAmount = playerData.stability / (float)DBMgr.instance.mScenarioData.mScenarioTemplate.cultComplete;
+		sliderPlayerStability.fillAmount = playerData.stability / DBMgr.instance.mScenarioData.mScenarioTemplate.cultComplete;
 		sliderPlayerProgress.fillAmount = playerData.progress.Count / (float)GameMgr.instance.mCountryList.Count;
 		sliderPlayerCounterValue.fillAmount = Mathf.Clamp(playerData.counter / 100.0f, 0, 1);
 		lblLeftCountryCount.text = (GameMgr.instance.mCountryList.Count - playerData.progress.Count).ToString();
@@ -421,7 +421,7 @@ public class PanelOrganize : PanelBase
 	private void MapStart()
 	{
 		mapTexture = skinTransform.Find("PanelTittle/PanelMapOpen/Map").GetComponent<UITexture>();
-		MoveGB = skinTransform.Find("PanelTittle/PanelMapOpen/XPanel/Line2").gameObject;
+		mapMoveGo = skinTransform.Find("PanelTittle/PanelMapOpen/XPanel/Line2").gameObject;
 		europeanMapG = skinTransform.Find("PanelTittle/PanelMapOpen/EuropeanMapG").GetComponentsInChildren<UITexture>(true);
 		europeanMapW = skinTransform.Find("PanelTittle/PanelMapOpen/EuropeanMapW").GetComponentsInChildren<UITexture>(true);
 		americasMapW = skinTransform.Find("PanelTittle/PanelMapOpen/AmericasMapW").GetComponentsInChildren<UITexture>(true);
@@ -473,7 +473,7 @@ public class PanelOrganize : PanelBase
 		}
 
 		countryTemplate.Clear();
-		mapGl.Clear();
+		litMapList.Clear();
 		//判断当前地区开启哪些国家
 			foreach (CountryTemplate t in scenarioModels[index].mCountryTemplates.Values)
 			{
@@ -492,7 +492,7 @@ public class PanelOrganize : PanelBase
 					europeanMapG[j].gameObject.SetActive(false);
 					europeanMapW[j].gameObject.SetActive(true);
 					europeanMapW[j].alpha = 0;
-					mapGl.Add(europeanMapW[j]);
+					litMapList.Add(europeanMapW[j]);
 				}
 				}
 			}
@@ -504,7 +504,7 @@ public class PanelOrganize : PanelBase
 				europeanMapG[i].gameObject.SetActive(false);
 
 			}
-			mapGl.Clear();
+			litMapList.Clear();
 			for (int i = 0; i < countryTemplate.Count; i++)
 			{
 				for (int j = 0; j < americasMapW.Length; j++)
@@ -514,7 +514,7 @@ public class PanelOrganize : PanelBase
 					//灰色地图不显示，亮色地图显示
 					americasMapW[j].gameObject.SetActive(true);
 					americasMapW[j].alpha = 0;
-						mapGl.Add(americasMapW[j]);
+						litMapList.Add(americasMapW[j]);
 					}
 				}
 			}
@@ -528,15 +528,15 @@ public class PanelOrganize : PanelBase
 
 	private void ParseConfiguration()
 	{
-		foreach (ScenarioModel kv in DBMgr.instance.scenarioModels.Values)
+		foreach (ScenarioModel scenario in DBMgr.instance.scenarioModels.Values)
 		{
-			scenarioModels.Add(kv);
+			scenarioModels.Add(scenario);
 		}
 	}
 	/// <summary>
 	/// 整理成就
 	/// </summary>
-	private void SrotachievementTemplate(int index)
+	private void SortAchievementTemplate(int index)
 	{
 		achievementTemplate.Clear();
 		foreach (KeyValuePair<uint, Dictionary<uint, AchievementModel>> p in DBMgr.instance.userData.achievementList)
@@ -598,10 +598,10 @@ public class PanelOrganize : PanelBase
 		{
 			AchievementList[i].SetActive(true);
 		}
-		YGStar = 0;
+		totalStar = 0;
 		for (int i = 0; i < achievementTemplate.Count; i++)
 		{
-			YGStar += achievementTemplate[i].templateData.num;
+			totalStar += achievementTemplate[i].templateData.num;
 		}
 
 		for (int i = 0; i < AchievementList.Count; i++)
@@ -629,7 +629,7 @@ public class PanelOrganize : PanelBase
 
 		}
 
-		starLabel.text = nowStar + "/" + YGStar.ToString();
+		starLabel.text = nowStar + "/" + totalStar.ToString();
 	}
 
 }
