@@ -12,7 +12,7 @@ public class AchievementModel : ModelBase {
 
 	public AchievementModel(AchievementTemplate template){
 		typeId = template.typeId;
-		achieveType = (AchievementType)Enum.ToObject (typeof(AchievementType),template.achieveType);
+		achieveType = (AchievementType)template.achieveType;
 		progress = new List<float> ();
 		isComplete = false;
 		templateData = template;
@@ -20,7 +20,7 @@ public class AchievementModel : ModelBase {
 
 	public AchievementModel(SaveAchievementProfile profile){
 		typeId = uint.Parse (profile.typeId);
-		achieveType = (AchievementType)Enum.ToObject (typeof(AchievementType),DBMgr.instance.achievementTemplates[typeId].achieveType);
+		achieveType = (AchievementType)DBMgr.instance.achievementTemplates[typeId].achieveType;
 		isComplete = bool.Parse (profile.isComplete);
 		progress = new List<float> ();
 		foreach (string progValue in profile.progress) {

@@ -28,13 +28,13 @@ public class BuffModel : ModelBase {
 		_featureList = new List<uint> ();
 		_args = new float[2];
 		_args [0] = country.GetFinalDamage (skillData);
-		_args [0] = _args [0] / (float)(skillData.templateData.duration);
+		_args [0] = _args [0] / skillData.templateData.duration;
 		country.AddStabilityDamage (_args[0],0);
 		_args [1] = skillData.templateData.skillAttention;
 		country.AddAttention (_args[1]);
 		spyDesc = string.Empty;
 		spyIcon = string.Empty;
-		timer = new Timer (OnTimer, 1);
+		timer = new Timer (OnTimer, GlobalDefine.TIMER_INTERVAL_1S);
 		DispatchValueUpdateEvent (EventMessage.Event_Buff_Start);
 	}
 
@@ -52,7 +52,7 @@ public class BuffModel : ModelBase {
 		_args[1] = Single.Parse(profile.args[1]);
 		spyDesc = profile.spyDesc;
 		spyIcon = profile.spyIcon;
-		timer = new Timer (OnTimer, 1);
+		timer = new Timer (OnTimer, GlobalDefine.TIMER_INTERVAL_1S);
 	}
 
 	public BuffModel(CountryModel country ,HistoryTemplate historyData){
@@ -61,11 +61,11 @@ public class BuffModel : ModelBase {
 		_buffType = (int)BuffType.History;
 		_args = new float[2];
 		if (historyData.duration < 10000) {
-			_finishTime = GameMgr.instance.gameData.gameTime + (float)(historyData.duration);
+			_finishTime = GameMgr.instance.gameData.gameTime + historyData.duration;
 			_finishPhase = -1;
 		} else {
 			_finishTime = -1;
-			_finishPhase = (uint)(historyData.duration) - 10000 + GameMgr.instance.gameData.phase;
+			_finishPhase = historyData.duration - 10000 + GameMgr.instance.gameData.phase;
 		}
 		_featureList = new List<uint> ();
 		foreach (uint feature in historyData.featureIdList) {
@@ -77,7 +77,7 @@ public class BuffModel : ModelBase {
 		}
 		spyDesc = historyData.spyDesc;
 		spyIcon = historyData.icon;
-		timer = new Timer (OnTimer, 1);
+		timer = new Timer (OnTimer, GlobalDefine.TIMER_INTERVAL_1S);
 		DispatchValueUpdateEvent (EventMessage.Event_Buff_Start);
 		if (spyDesc != string.Empty && spyDesc!="0" && historyData.hint) {
 			DispatchValueUpdateEvent (EventMessage.Event_Add_Spy);

@@ -80,7 +80,7 @@ public class CountryModel:ModelBase
 		_skillSeriesPlusPercent = new float[3];
 		_templateData = DBMgr.instance.mScenarioData.mCountryTemplates[typeId];
 
-		timer = new Timer (OnTimer, 1);
+		timer = new Timer (OnTimer, GlobalDefine.TIMER_INTERVAL_1S);
 
         InitFeatureResult();
 	}
@@ -133,12 +133,11 @@ public class CountryModel:ModelBase
 		_buffs = new List<BuffModel> ();
 		foreach (var k in profile.buffs)
 		{
-			BuffModel m = new BuffModel (this, k);
-			AddBuff (m);
+			AddBuff (new BuffModel (this, k));
 		}
 		if (!_isDestroyed)
 		{
-			timer = new Timer (OnTimer, 1);
+			timer = new Timer (OnTimer, GlobalDefine.TIMER_INTERVAL_1S);
 			CalStatus ();
 		}
 	}
@@ -372,8 +371,7 @@ public class CountryModel:ModelBase
 
 	public float AddResult(HistoryTemplate historyData)
 	{
-		BuffModel model = new BuffModel (this, historyData);
-		AddBuff (model);
+		AddBuff (new BuffModel (this, historyData));
 		return historyData.cd;
 	}
 
@@ -515,7 +513,7 @@ public class CountryModel:ModelBase
 	//添加稳定值变化
 	private void AddStabilityPlus(float value, float percent)
 	{
-		stability = stability * (1 + percent *1.0f / 10000) + value;
+		stability = stability * (1 + percent / 10000) + value;
 	}
 	//添加关注度上限变化
 	private void AddMaxAttention(int value, int percent)
@@ -649,7 +647,7 @@ public class CountryModel:ModelBase
 	/// <returns>The max stability.</returns>
 	public float GetMaxStability()
 	{
-		return templateData.maxComplete [GameMgr.instance.gameData.level] * (1 + maxStabilityPercent * 1.0f / 10000) + maxStabilityValue;
+		return templateData.maxComplete [GameMgr.instance.gameData.level] * (1 + maxStabilityPercent / 10000) + maxStabilityValue;
 	}
 	/// <summary>
 	/// Gets the max attention.
@@ -657,7 +655,7 @@ public class CountryModel:ModelBase
 	/// <returns>The max attention.</returns>
 	public float GetMaxAttention()
 	{
-		return templateData.maxAttention [GameMgr.instance.gameData.level] * (1 + maxAttentionPlusPercent * 1.0f / 10000) + maxAttentionPlusValue;
+		return templateData.maxAttention [GameMgr.instance.gameData.level] * (1 + maxAttentionPlusPercent / 10000) + maxAttentionPlusValue;
 	}
 	public float GetMinAttention()
 	{
@@ -673,7 +671,7 @@ public class CountryModel:ModelBase
 			return;
 		}
 		float _time = timer.interval;
-		float _complete = (stability * (1 - stabilityDamagePercent * 1.0f / 10000 * _time) - stabilityDamageValue * _time);
+		float _complete = (stability * (1 - stabilityDamagePercent / 10000 * _time) - stabilityDamageValue * _time);
 		float max = GetMaxStability ();
 		stability = Mathf.Clamp(_complete, 0, max);
 		if (templateData.typeId == 30050 && maxStabilityValue < 0)
@@ -688,7 +686,7 @@ public class CountryModel:ModelBase
 
 		if (!isCounter)
 		{
-			float _attentionValue = attention * (1 - attentionRecoveryPercent * 1.0f / 10000 * _time) - attentionRecoveryValue * _time;
+			float _attentionValue = attention * (1 - attentionRecoveryPercent / 10000 * _time) - attentionRecoveryValue * _time;
 			if (attention >= GetMinAttention ())
 			{
 				attention = Mathf.Clamp (_attentionValue, GetMinAttention (), GetMaxAttention ());
@@ -806,6 +804,6 @@ public class CountryModel:ModelBase
 		{
 			percent = resistancePercent [skill.templateData.typeId];
 		}
-		return skill.templateData.skillResult * (1 + (percent + seriesPercent) * 1.0f / 10000) + skillResistance + series;
+		return skill.templateData.skillResult * (1 + (percent + seriesPercent) / 10000) + skillResistance + series;
 	}
 }

@@ -85,7 +85,7 @@ public struct CountryTemplate
 {
 	public string minimapCountry;
 	public int MaxPos;
-	public int MimPos;
+	public int MinPos;
 	public uint typeId;
 	public uint order;
 	private string _name;

@@ -144,9 +144,9 @@ public class HistoryMgr : MonoBehaviour
         var tempTitle = data.templateData.tittle.Replace("%s", "%%").Split('%');
         var tempDesc = data.templateData.mailDesc.Replace("%s", "%%").Split('%');
         
-        var name = tempTitle[0] + country.templateData.name + tempTitle[2];
-        info.historyName = name;
-        info.title = name;
+        var title = tempTitle[0] + country.templateData.name + tempTitle[2];
+        info.historyName = title;
+        info.title = title;
         info.desc = tempDesc[0] + country.templateData.name + tempDesc[2];
         info.type = 0;
 
@@ -211,7 +211,7 @@ public class HistoryMgr : MonoBehaviour
     public void GenerateActionPools(uint gamePhase)
     {
         //先删除之前所有的action池
-        if ((curActionHistoryPools != null))
+        if (curActionHistoryPools != null)
         {
             for (int i = 0; i < curActionHistoryPools.Count; i++)
             {
@@ -239,10 +239,9 @@ public class HistoryMgr : MonoBehaviour
             }
         }
 
-        foreach (var dic in eventModelList)
+        foreach (var pair in eventModelList)
         {
-            HistoryPoolModel model = new HistoryPoolModel(dic.Key, dic.Value, true);
-            curActionHistoryPools.Add(model);
+            curActionHistoryPools.Add(new HistoryPoolModel(pair.Key, pair.Value, true));
         }
     }
 
@@ -251,15 +250,14 @@ public class HistoryMgr : MonoBehaviour
         //读取action池
         foreach (var poolProfile in profile.curActionHistoryPools)
         {
-            HistoryPoolModel model = new HistoryPoolModel(poolProfile);
-            curActionHistoryPools.Add(model);
+            curActionHistoryPools.Add(new HistoryPoolModel(poolProfile));
         }
     }
 
     public void GenerateDestroyPools(uint gamePhase)
     {
         //先删除之前所有的destroy池
-        if ((curDestroyHistoryPools != null))
+        if (curDestroyHistoryPools != null)
         {
             for (int i = 0; i < curDestroyHistoryPools.Count; i++)
             {
@@ -287,18 +285,14 @@ public class HistoryMgr : MonoBehaviour
             }
         }
 
-        foreach (var dic in eventModelList)
+        foreach (var pair in eventModelList)
         {
-            HistoryPoolModel model = new HistoryPoolModel(dic.Key, dic.Value, false);
-            curDestroyHistoryPools.Add(model);
+            curDestroyHistoryPools.Add(new HistoryPoolModel(pair.Key, pair.Value, false));
         }
     }
 
     public void GenerateOnTimeHistoryPool()
     {
-        if (!mPhaseHistoryModels.ContainsKey(0))
-            return;
-
         if (!mPhaseHistoryModels.ContainsKey(0))
             return;
 

@@ -32,8 +32,7 @@ public class HistoryPoolModel : ModelBase
         historyData = new List<HistoryModel>();
         foreach (SaveHistoryDataProfile profile in data.historyData)
         {
-            HistoryModel his = new HistoryModel(profile);
-            historyData.Add(his);
+            historyData.Add(new HistoryModel(profile));
         }
         
         rollCd = historyData[0].templateData.rollCd;

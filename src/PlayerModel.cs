@@ -17,8 +17,7 @@ public class PlayerModel : ModelBase
         _buildingList = new List<BuildingModel>();
         foreach (uint buildingId in availableBuildings)
         {
-            BuildingModel building = new BuildingModel(DBMgr.instance.buildingTemplates[buildingId]);
-            _buildingList.Add(building);
+            _buildingList.Add(new BuildingModel(DBMgr.instance.buildingTemplates[buildingId]));
         }
 
         _gold = DBMgr.instance.mScenarioData.mScenarioTemplate.initGold[GameMgr.instance.gameData.level];
