@@ -47,7 +47,7 @@ public class CitySkillElement : MonoBehaviour {
     {
         if (skillData.isCd)
         {
-            float cd = (float)skillData.templateData.skillCd;
+            float cd = skillData.templateData.skillCd;
             float finishTime = skillData.cdFinishTime;
             sprCd.gameObject.SetActive(true);
             sprCover.gameObject.SetActive(true);

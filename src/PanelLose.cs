@@ -49,21 +49,21 @@ public class PanelLose : PanelBase
 
         sprIcon.spriteName = DBMgr.instance.mScenarioData.mScenarioTemplate.medal;
 
-        int leftSupport = 0;
+        int score = 0;
 
-        lblScore.text = leftSupport.ToString();
+        lblScore.text = score.ToString();
 
-        if (leftSupport >= DBMgr.instance.mScenarioData.mScenarioTemplate.rankS)
+        if (score >= DBMgr.instance.mScenarioData.mScenarioTemplate.rankS)
         {
             lblRank.text = "S";
-        } else if (leftSupport >= DBMgr.instance.mScenarioData.mScenarioTemplate.rankA)
+        } else if (score >= DBMgr.instance.mScenarioData.mScenarioTemplate.rankA)
         {
             lblRank.text = "A";
-        }else if (leftSupport >= DBMgr.instance.mScenarioData.mScenarioTemplate.rankB)
+        }else if (score >= DBMgr.instance.mScenarioData.mScenarioTemplate.rankB)
         {
             lblRank.text = "B";
         }
-        else if (leftSupport >= DBMgr.instance.mScenarioData.mScenarioTemplate.rankC)
+        else if (score >= DBMgr.instance.mScenarioData.mScenarioTemplate.rankC)
         {
             lblRank.text = "C";
         }
@@ -97,7 +97,7 @@ public class PanelLose : PanelBase
         sprLeftTime.fillAmount = 1 - GameMgr.instance.gameData.gameTime / GameMgr.instance.gameData.gameFinishTime;
         lblLeftTime.text = ((int)GameMgr.instance.gameData.gameTime).ToString() + DBMgr.instance.GetStrByName("CODE_ORGANIZE_DAY");
 
-        sprLeftStability.fillAmount = GameMgr.instance.playerData.stability / (float)DBMgr.instance.mScenarioData.mScenarioTemplate.cultComplete;
+        sprLeftStability.fillAmount = GameMgr.instance.playerData.stability / DBMgr.instance.mScenarioData.mScenarioTemplate.cultComplete;
         lblLeftStability.text = ((int)GameMgr.instance.playerData.stability).ToString();
 
         if (sprLeftTime.fillAmount == 0)

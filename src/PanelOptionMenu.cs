@@ -55,7 +55,7 @@ public class PanelOptionMenu : PanelBase
 			skinTransform.Find("Language/BtnEnglish/Background").gameObject.SetActive(true);
 			skinTransform.Find("Language/BtnChinese/Background").gameObject.SetActive(false);
 			skinTransform.Find("Language/BtnEnglish/Label").GetComponent<UILabel>().color = new Color(0.25f,1f,0f,1f);
-			skinTransform.Find("Language/BtnChinese/Label").GetComponent<UILabel>().color = new Color(1f,1f,1f,1f);
+			skinTransform.Find("Language/BtnChinese/Label").GetComponent<UILabel>().color = Color.white;
         }
         else if (lan == "cn")
         {
@@ -64,7 +64,7 @@ public class PanelOptionMenu : PanelBase
 
 			skinTransform.Find("Language/BtnEnglish/Background").gameObject.SetActive(false);
 			skinTransform.Find("Language/BtnChinese/Background").gameObject.SetActive(true);
-			skinTransform.Find("Language/BtnEnglish/Label").GetComponent<UILabel>().color = new Color(1f,1f,1f,1f);
+			skinTransform.Find("Language/BtnEnglish/Label").GetComponent<UILabel>().color = Color.white;
 			skinTransform.Find("Language/BtnChinese/Label").GetComponent<UILabel>().color = new Color(0.25f,1f,0f,1f);
         }
 	}

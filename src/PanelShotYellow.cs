@@ -70,7 +70,7 @@ public class PanelShotYellow : PanelBase
         skinTransform.Find("PanelShow/PanelSkill/Name").GetComponent<UILabel>().text = skillData.templateData.skillName;
         float damge = countryData.GetFinalDamage(skillData);
         skinTransform.Find("PanelShow/PanelTwoKing/LabelComplete").GetComponent<UILabel>().text = "-" + (int)damge;
-        skinTransform.Find("PanelShow/PanelTwoKing/LabelAttention").GetComponent<UILabel>().text = "+" + ((int)(skillData.templateData.skillAttention)).ToString();
+        skinTransform.Find("PanelShow/PanelTwoKing/LabelAttention").GetComponent<UILabel>().text = "+" + skillData.templateData.skillAttention.ToString();
         skinTransform.Find("PanelShow/PanelTwoKing/Complete").GetComponent<UISprite>().fillAmount = countryData.stability / countryData.GetMaxStability();
         skinTransform.Find("PanelShow/PanelTwoKing/Attention").GetComponent<UISprite>().fillAmount = 1 - countryData.attention / countryData.GetMaxAttention();
     }

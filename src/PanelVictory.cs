@@ -110,11 +110,10 @@ public class PanelVictory : PanelBase
         }
         sprLeftTime.fillAmount = 1 - GameMgr.instance.gameData.gameTime / GameMgr.instance.gameData.gameFinishTime;
         lblLeftTime.text = ((int)GameMgr.instance.gameData.gameTime).ToString() + DBMgr.instance.GetStrByName("CODE_ORGANIZE_DAY");
-        sprLeftStability.fillAmount = GameMgr.instance.playerData.stability / (float)DBMgr.instance.mScenarioData.mScenarioTemplate.cultComplete;
+        sprLeftStability.fillAmount = GameMgr.instance.playerData.stability / DBMgr.instance.mScenarioData.mScenarioTemplate.cultComplete;
         lblLeftStability.text = ((int)GameMgr.instance.playerData.stability).ToString();
         AchieveCal();
-        AnalysisDataFinishGame data;
-        data = new AnalysisDataFinishGame();
+        AnalysisDataFinishGame data = new AnalysisDataFinishGame();
         data.scenarioId = (int)DBMgr.instance.mScenarioData.mScenarioTemplate.typeId;
         data.level = level;
         data.rank = GameMgr.instance.GetRank();
@@ -218,7 +217,7 @@ public class PanelVictory : PanelBase
                 return;
             }
             ReadyToCaptureScreen();
-            Application.CaptureScreenshot((@"victory.png"));
+            Application.CaptureScreenshot("victory.png");
             Invoke("ShareToFacebook", 1f);
         }
         else if (click.name == "BtnTweet")
@@ -228,7 +227,7 @@ public class PanelVictory : PanelBase
                 return;
             }
             ReadyToCaptureScreen();
-            Application.CaptureScreenshot((@"victory.png"));
+            Application.CaptureScreenshot("victory.png");
             Invoke("ShareToTwitter", 1f);
         }
         else if (click.name == "BtnOptionMenu")

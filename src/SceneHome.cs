@@ -128,7 +128,7 @@ public class SceneHome : SceneBase
 
     void InitData()
     {
-        timer = new Timer(OnTimer, 1f);
+        timer = new Timer(OnTimer, GlobalDefine.TIMER_INTERVAL_1S);
     }
 
     void InitUI()
@@ -188,7 +188,7 @@ public class SceneHome : SceneBase
 
     void UpdateProgress()
     {
-        uiStabilityProgress.fillAmount = GameMgr.instance.playerData.stability / (float)DBMgr.instance.mScenarioData.mScenarioTemplate.cultComplete;
+        uiStabilityProgress.fillAmount = GameMgr.instance.playerData.stability / DBMgr.instance.mScenarioData.mScenarioTemplate.cultComplete;
         if (GameMgr.instance.playerData.counter > 0 && twStability == null)
         {
             Color color;
@@ -232,7 +232,7 @@ public class SceneHome : SceneBase
     {
     }
 
-    public void ClickCountry(int index, int useless)
+    public void ClickCountry(int index, int regionIndex)
     {
         if (PanelMgr.Instance.panels.Count > 1)
         {
@@ -274,7 +274,7 @@ public class SceneHome : SceneBase
         {
             return;
         }
-        uint i = MapMgr.instance.mapCountryToGameCountry[clickedCountryIndex];
+        uint countryId = MapMgr.instance.mapCountryToGameCountry[clickedCountryIndex];
 
         if (PanelMgr.Instance.panels.Count > 1)
         {
@@ -302,15 +302,15 @@ public class SceneHome : SceneBase
             MapMgr.instance.BlinkCountry(clickedCountryIndex);
 
             // 已经死亡，不能显示面板
-            if (GameMgr.instance.mCountryList[i].isDestroyed == true)
+            if (GameMgr.instance.mCountryList[countryId].isDestroyed == true)
             {
                 TipsMgr.Instance.ShowTips(TipsType.TipsText, DBMgr.instance.GetStrByName("CODE_TIPS_COUNTRY_DESTROYED"));
                 return;
             }
 
-            PanelMgr.Instance.ShowPanel(PanelType.PanelCity, i);
+            PanelMgr.Instance.ShowPanel(PanelType.PanelCity, countryId);
             GameMgr.instance.isOpenPanelCity = true;
-            curCountry = GameMgr.instance.mCountryList[i];
+            curCountry = GameMgr.instance.mCountryList[countryId];
 
             MapMgr.instance.FlyToCountry(clickedCountryIndex);
             DispatchUIClickEvent(EventMessage.Event_ClickUI, skinTransform.gameObject);
@@ -327,15 +327,15 @@ public class SceneHome : SceneBase
             MapMgr.instance.BlinkCountry(clickedCountryIndex);
 
             // 已经死亡，不能显示面板
-            if (GameMgr.instance.mCountryList[i].isDestroyed == true)
+            if (GameMgr.instance.mCountryList[countryId].isDestroyed == true)
             {
                 TipsMgr.Instance.ShowTips(TipsType.TipsText, DBMgr.instance.GetStrByName("CODE_TIPS_COUNTRY_DESTROYED"));
                 return;
             }
             
-            PanelMgr.Instance.ShowPanel(PanelType.PanelCity, i);
+            PanelMgr.Instance.ShowPanel(PanelType.PanelCity, countryId);
             GameMgr.instance.isOpenPanelCity = true;
-            curCountry = GameMgr.instance.mCountryList[i];
+            curCountry = GameMgr.instance.mCountryList[countryId];
 
             MapMgr.instance.FlyToCountry(clickedCountryIndex);
 
@@ -354,13 +354,13 @@ public class SceneHome : SceneBase
         {
             yield break;
         }
-        uint i = MapMgr.instance.mapCountryToGameCountry[index];
+        uint countryId = MapMgr.instance.mapCountryToGameCountry[index];
         if (PanelMgr.Instance.panels.Count == 0 && TipsMgr.Instance.tips.Count == 0)
         {
             MapMgr.instance.BlinkCountry(index);
-            PanelMgr.Instance.ShowPanel(PanelType.PanelCity, i);
+            PanelMgr.Instance.ShowPanel(PanelType.PanelCity, countryId);
             GameMgr.instance.isOpenPanelCity = true;
-            curCountry = GameMgr.instance.mCountryList[i];
+            curCountry = GameMgr.instance.mCountryList[countryId];
 
             MapMgr.instance.FlyToCountry(index);
         }
@@ -649,7 +649,7 @@ public class SceneHome : SceneBase
     public void UpdateTimeView(float time)
     {
         int today = GameMgr.instance.gameData.startDays + (int)time + 1;
-        int initYear = today / 365;
+        int year = today / 365;
         int restDay = today % 365;
         int month = 1;
 
@@ -663,7 +663,7 @@ public class SceneHome : SceneBase
         }
 
         int day = restDay - GameMgr.instance.gameData.GetDaysOnMonth(month) + 1;
-        lblYear.text = initYear.ToString() + "." + month.ToString();
+        lblYear.text = year.ToString() + "." + month.ToString();
         lblDay.text = day.ToString();
 
         if (today >= GameMgr.instance.gameData.endDays)
@@ -677,7 +677,7 @@ public class SceneHome : SceneBase
     }
     public void UpdatePoint(uint point)
     {
-        lblPoint.text = ((int)point).ToString();
+        lblPoint.text = point.ToString();
     }
     public void OnReceiveData(object obj, ValueUpdateEvenArgs args)
     {
