@@ -13,7 +13,7 @@ public class BuildingModel : ModelBase {
 		_skillList = new List<SkillModel> ();
 		_enabledSkillCount = 0;
 		for(int i=0;i<template.skillList.Count;i++){
-			SkillModel model = new SkillModel (this,DBMgr.instance.skillTemplates[template.skillList[i]],template.skillUnlock[i],(uint)template.groupId);
+			SkillModel model = new SkillModel (this,DBMgr.instance.skillTemplates[template.skillList[i]],template.skillUnlock[i],template.groupId);
 			_skillList.Add (model);
 		}
 		_templateData = template;
@@ -24,7 +24,7 @@ public class BuildingModel : ModelBase {
 		_templateData = DBMgr.instance.buildingTemplates [uint.Parse (profile.typeId)];
 		_skillList = new List<SkillModel> ();
 		for (int i=0;i<profile.skillList.Count;i++){
-			SkillModel model = new SkillModel (this,profile.skillList[i],templateData.skillUnlock[i],(uint)templateData.groupId);
+			SkillModel model = new SkillModel (this,profile.skillList[i],templateData.skillUnlock[i],templateData.groupId);
 			_skillList.Add (model);
 			if (model.isEnabled) {
 				_enabledSkillCount ++;

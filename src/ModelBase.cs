@@ -23,7 +23,7 @@ public class ModelBase
         }
     }
 
-    public void DispatchAchievementEvetn(AchievementMessage key, params object[] args)
+    public void DispatchAchievementEvent(AchievementMessage key, params object[] args)
     {
         EventHandler<AchievementEventArgs> handler = AchievementEvent;
         if (handler != null)

@@ -157,23 +157,23 @@ public class PanelVictory : PanelBase
         string rank = GameMgr.instance.GetRank();
         if (rank == "S")
         {
-            GameMgr.instance.gameData.DispatchAchievementEvetn(AchievementMessage.Message_Complete_Rank_S, new object[0]);
+            GameMgr.instance.gameData.DispatchAchievementEvent(AchievementMessage.Message_Complete_Rank_S, new object[0]);
         }
         else if (rank == "A")
         {
-            GameMgr.instance.gameData.DispatchAchievementEvetn(AchievementMessage.Message_Complete_Rank_A, new object[0]);
+            GameMgr.instance.gameData.DispatchAchievementEvent(AchievementMessage.Message_Complete_Rank_A, new object[0]);
         }
         else if (rank == "B")
         {
-            GameMgr.instance.gameData.DispatchAchievementEvetn(AchievementMessage.Message_Complete_Rank_B, new object[0]);
+            GameMgr.instance.gameData.DispatchAchievementEvent(AchievementMessage.Message_Complete_Rank_B, new object[0]);
         }
         else if (rank == "C")
         {
-            GameMgr.instance.gameData.DispatchAchievementEvetn(AchievementMessage.Message_Complete_Rank_C, new object[0]);
+            GameMgr.instance.gameData.DispatchAchievementEvent(AchievementMessage.Message_Complete_Rank_C, new object[0]);
         }
-        GameMgr.instance.gameData.DispatchAchievementEvetn(AchievementMessage.Message_Complete_Level, new object[] { GameMgr.instance.gameData.level });
-        GameMgr.instance.gameData.DispatchAchievementEvetn(AchievementMessage.Message_Complete_StabilityInLevel, new object[] { GameMgr.instance.gameData.level, GameMgr.instance.playerData.stability });
-        GameMgr.instance.gameData.DispatchAchievementEvetn(AchievementMessage.Message_Complete_TimeInLevel, new object[] { GameMgr.instance.gameData.level, GameMgr.instance.gameData.gameTime });
+        GameMgr.instance.gameData.DispatchAchievementEvent(AchievementMessage.Message_Complete_Level, new object[] { GameMgr.instance.gameData.level });
+        GameMgr.instance.gameData.DispatchAchievementEvent(AchievementMessage.Message_Complete_StabilityInLevel, new object[] { GameMgr.instance.gameData.level, GameMgr.instance.playerData.stability });
+        GameMgr.instance.gameData.DispatchAchievementEvent(AchievementMessage.Message_Complete_TimeInLevel, new object[] { GameMgr.instance.gameData.level, GameMgr.instance.gameData.gameTime });
     }
 
     public void ShowAchieve(AchievementModel achieve)

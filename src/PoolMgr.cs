@@ -34,7 +34,7 @@ public partial class PoolMgr : MonoBehaviour {
 	public GameObject CreateGameObject(string path, bool cache){
 		GameObject go = Load<GameObject>(path,cache);
 
-		GameObject returnGo = Instantiate(go) as GameObject;
+		GameObject returnGo = Instantiate(go);
 
 		if(returnGo == null){
 			Debug.LogError("从Res中创建游戏对象失败，path=" + path);
