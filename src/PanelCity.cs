@@ -9,7 +9,7 @@ using UnityEngine.Analytics;
 public class PanelCity : PanelBase
 {
     private DateTime t1, t2;
-    #region Glabal Variables
+    #region Global Variables
     private static PanelCity _instance;
     private Animator animator;
     private UILabel lblStability;                           //稳健度label
